@@ -1,0 +1,12 @@
+using ValmeRia.Enums;
+
+namespace ValmeRia.Models
+{
+    /// <summary>
+    /// Menu entry that names the page to open.
+    /// </summary>
+    public class HamburgerMenuItem : MenuItemBase
+    {
+        public PageIds.CommonPageIds PageId { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using ValmeRia.ViewModels.Community.Forums;
+using ValmeRia.Popups;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ValmeRia.Views.Community.Forum
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ForumsPage : ContentPage
+    {
+        /// <summary>
+        /// The binding context comes from Prism's view model autowiring in the XAML.
+        /// </summary>
+        public ForumsPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
