@@ -16,6 +16,23 @@ using ValmeRia.Services.iCentral;
 
 using Xamarin.Forms.Xaml;
 using Prism.Unity;
+using ValmeRia.Factories;
+using ValmeRia.Services.iCentral.Forum;
+using ValmeRia.Services.iCentral.KnowledgeBase;
+using ValmeRia.Services.iCentral.MyReseller;
+using ValmeRia.Services.NewsFeeds.Product;
+using ValmeRia.Services.Videos;
+using ValmeRia.Services.Videos.YouTube;
+using ValmeRia.ViewModels;
+using ValmeRia.Views.Community.Forum;
+using ValmeRia.Views.Community.KnowledgeBase;
+using ValmeRia.Views.Community.NewsFeeds;
+using ValmeRia.Views.Community.Videos;
+using ValmeRia.Views.ProductInformation;
+using ValmeRia.Views.ProductInformation.Products;
+using ValmeRia.Views.Resources;
+using ValmeRia.Views.Resources.Tutorials;
+using ValmeRia.Views.Settings;
 
 namespace ValmeRia
 {
@@ -71,6 +88,52 @@ namespace ValmeRia
             await NavigationService.NavigateAsync("/MainPage/NavigationPage/HomePage");
         }
 
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterSingleton<IDorririaAuthentication, DorririaAuthentication>();
+            containerRegistry.Register<IConnectivityService, ConnectivityService>();
+            containerRegistry.Register<ICrossSettingsManager, CrossSettingsManager>();
+            containerRegistry.Register<IResourceService, ResourcerService>();
+            containerRegistry.Register<ITextConvertorService, TextConvertorService>();
+            containerRegistry.Register<IFileStorageService, FileStorageService>();
+            containerRegistry.Register<IAppSecretService, AppSecretService>();
+            containerRegistry.Register<IForumService, ForumService>();
+            containerRegistry.Register<IForumManager, ForumManager>();
+            containerRegistry.Register<IKnowledgeBaseManager, KnowledgeBaseManager>();
+            containerRegistry.Register<IMyResellerService, MyResellerService>();
+            containerRegistry.Register<IMyResellerManager, MyResellerManager>();
+            containerRegistry.Register<IYouTubeService, YouTubeService>();
+            containerRegistry.Register<IVideosManager, VideosManager>();
+            containerRegistry.Register<IProductService, ProductService>();
+            containerRegistry.Register<IProductManager, ProductManager>();
+            containerRegistry.Register<ILoginVerificationFactory, LoginVerificationFactory>();
+            containerRegistry.Register<IInternetVerificationFactory, InternetVerificationFactory>();
+            containerRegistry.Register<IICentralLinkFactory, ICentralLinkFactory>();
+            containerRegistry.Register<INavigationParametersFactory, NavigationParametersFactory>();
+
+            containerRegistry.RegisterForNavigation<NavigationPage>();
+            containerRegistry.RegisterForNavigation<MainPage>();
+            containerRegistry.RegisterForNavigation<HomePage>();
+            containerRegistry.RegisterForNavigation<LogIntoDorririaPage>();
+            containerRegistry.RegisterForNavigation<SettingsPage>();
+            containerRegistry.RegisterForNavigation<ForumsPage>();
+            containerRegistry.RegisterForNavigation<ForumCategoriesPage>();
+            containerRegistry.RegisterForNavigation<ForumTopicsPage>();
+            containerRegistry.RegisterForNavigation<ForumPostsPage>();
+            containerRegistry.RegisterForNavigation<KnowledgeBaseCategoriesAndTopicsPage>();
+            containerRegistry.RegisterForNavigation<KnowledgeBaseTopicsPage>();
+            containerRegistry.RegisterForNavigation<KnowledgeBaseDetailsPage>();
+            containerRegistry.RegisterForNavigation<KnowledgeBaseCommentsPage>();
+            containerRegistry.RegisterForNavigation<NewsFeedsPage>();
+            containerRegistry.RegisterForNavigation<MyResellerPage>();
+            containerRegistry.RegisterForNavigation<ProductsPage>();
+            containerRegistry.RegisterForNavigation<AddOnsPage>();
+            containerRegistry.RegisterForNavigation<ThirdPartyAddOnsPage, ThirdPartyAddOnsPageViewModel>();
+            containerRegistry.RegisterForNavigation<DrillTapChartPage>();
+            containerRegistry.RegisterForNavigation<TutorialsPage>();
+            containerRegistry.RegisterForNavigation<TutorialContentPage>();
+        }
        
 
         /// <summary>

@@ -1,5 +1,3 @@
-using ValmeRia.Enums;
-
 namespace ValmeRia.Models
 {
     /// <summary>

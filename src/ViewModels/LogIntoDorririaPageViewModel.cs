@@ -87,12 +87,13 @@ namespace ValmeRia.ViewModels
         }
 
         /// <summary>
-        /// Keeps the incoming parameters so they are forwarded to whichever page follows the login.
+        /// Keeps the target's own parameters when they are given, otherwise the incoming ones, so
+        /// they are forwarded to whichever page follows the login.
         /// </summary>
         public void Initialize(INavigationParameters parameters)
         {
             Busy = false;
-            navigationParams = (NavigationParameters)parameters;
+            navigationParams = parameters["AuthPageTargetParams"] as NavigationParameters ?? (NavigationParameters)parameters;
 
             if (parameters.ContainsKey("AuthPageTarget"))
             {

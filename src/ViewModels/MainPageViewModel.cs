@@ -120,9 +120,9 @@ namespace ValmeRia.ViewModels
         /// <returns>URI value of path.</returns>
         protected override Uri BuildPagePath(string pageName)
         {
-            // Wraps the target in a NavigationPage with an absolute path, replacing the current
-            // stack, so the detail page gets its own navigation bar and back stack.
-            return new Uri($"/NavigationPage/{pageName}", UriKind.Relative);
+            // Wraps the target in a NavigationPage that becomes the new detail page, keeping the
+            // menu, so the detail page gets its own navigation bar and back stack.
+            return new Uri($"NavigationPage/{pageName}", UriKind.Relative);
         }
 
         /// <summary>

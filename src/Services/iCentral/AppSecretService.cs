@@ -46,18 +46,18 @@ namespace ValmeRia.Services.iCentral
                 switch (Device.RuntimePlatform)
                 {
                     case Device.iOS:
-                        secret.Secret = appSecrets.IOS.ClientId;
-                        secret.ClientId = appSecrets.IOS.Secret;
+                        secret.ClientId = appSecrets.IOS.ClientId;
+                        secret.Secret = appSecrets.IOS.Secret;
                         break;
 
                     case Device.Android:
-                        secret.Secret = appSecrets.Android.ClientId;
-                        secret.ClientId = appSecrets.Android.Secret;
+                        secret.ClientId = appSecrets.Android.ClientId;
+                        secret.Secret = appSecrets.Android.Secret;
                         break;
 
                     case Device.UWP:
-                        secret.Secret = appSecrets.UWP.ClientId;
-                        secret.ClientId = appSecrets.UWP.Secret;
+                        secret.ClientId = appSecrets.UWP.ClientId;
+                        secret.Secret = appSecrets.UWP.Secret;
                         break;
                 }
             }

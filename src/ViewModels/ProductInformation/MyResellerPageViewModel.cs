@@ -237,7 +237,7 @@ namespace ValmeRia.ViewModels.ProductInformation
         {
             if (this.connectivityService.IsConnected())
             {
-                await Launcher.OpenAsync(new Uri("mailto://" + this.MyResellerInformation.EmailAddress));
+                await Launcher.OpenAsync(new Uri("mailto:" + this.MyResellerInformation.EmailAddress));
             }
         }
 

@@ -111,9 +111,9 @@ namespace ValmeRia.ViewModels.Settings
             else
             {
                 // create the login navigation parameter for the remaining pages
-                var parameters = new NavigationParameters { { "pageName", "SettingsPage" } };
+                var parameters = new NavigationParameters { { "AuthPageTarget", "SettingsPage" } };
 
-                // The "pageName" parameter tells the login page to return to Settings after
+                // The "AuthPageTarget" parameter tells the login page to return to Settings after
                 // signing in.
                 await this.navigationService.NavigateAsync("LogIntoDorririaPage", parameters);
             }

@@ -66,7 +66,7 @@ namespace ValmeRia.Views.Resources
         /// </summary>
         private void InitializeComponent()
         {
-            SetBinding(TitleProperty, "Title");
+            this.SetBinding(TitleProperty, "Title");
 
             InchMetricSwitch = new RowDefinition { Height = GridLength.Auto };
             ToolInfomationHeader = new RowDefinition { Height = GridLength.Auto };

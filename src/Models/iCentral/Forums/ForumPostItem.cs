@@ -1,4 +1,4 @@
-using ValmeRia.Models.iCentral.Forums.Enums;
+using static ValmeRia.Enums;
 using System;
 using System.Collections.Generic;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using HtmlAgilityPack;
-using ValmeRia.Enums;
+using static ValmeRia.Enums;
 using ValmeRia.Factories;
 using ValmeRia.Models.iCentral.Forums;
 using ValmeRia.Models.iCentral.Forums.DataTransferObjects;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ValmeRia.Enums;
+using static ValmeRia.Enums;
 using ValmeRia.Factories;
 using ValmeRia.Models.iCentral.KnowledgeBase;
 using ValmeRia.Models.iCentral.KnowledgeBase.DataTransferObjects;

@@ -7,7 +7,6 @@ using ValmeRia.Models.iCentral.Forums.DataTransferObjects;
 using ValmeRia.Models.iCentral.oAuth;
 using ValmeRia.Services;
 using ValmeRia.Services.iCentral.Forum;
-using ValmeRia.Validations;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;

@@ -1,4 +1,4 @@
-using ValmeRia.Enums;
+using static ValmeRia.Enums;
 using ValmeRia.Events;
 using ValmeRia.Extensions;
 using ValmeRia.Localization.Resx;

@@ -1,6 +1,3 @@
-using ValmeRia.ViewModels.Community.Forums;
-using ValmeRia.Popups;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

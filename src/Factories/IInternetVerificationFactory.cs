@@ -1,0 +1,7 @@
+namespace ValmeRia.Factories
+{
+    public interface IInternetVerificationFactory
+    {
+        bool CanNavigateToPageThatRequiresInternet(PageIds.CommonPageIds id);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValmeRia.Factories
+{
+    public interface ILoginVerificationFactory
+    {
+        bool PageAccessLoginRequired(PageIds.CommonPageIds id);
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValmeRia.Interface
+{
+    /// <summary>
+    /// A short message shown by the platform; resolved through DependencyService.
+    /// </summary>
+    public interface IToast
+    {
+        void MakeToast(string message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValmeRia.Logging
+{
+    public interface ILogger
+    {
+        void LogMessage(string message);
+    }
+}

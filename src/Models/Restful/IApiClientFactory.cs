@@ -1,0 +1,7 @@
+namespace ValmeRia.Models.Restful
+{
+    public interface IApiClientFactory
+    {
+        IApiClient CreateClient();
+    }
+}

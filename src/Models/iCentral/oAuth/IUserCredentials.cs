@@ -1,0 +1,9 @@
+namespace ValmeRia.Models.iCentral.oAuth
+{
+    public interface IUserCredentials
+    {
+        string User { get; }
+
+        string Password { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValmeRia.Services
+{
+    public interface IConnectivityService
+    {
+        bool IsConnected();
+    }
+}

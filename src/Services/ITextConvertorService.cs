@@ -1,0 +1,7 @@
+namespace ValmeRia.Services
+{
+    public interface ITextConvertorService
+    {
+        string BBCodeToHTML(string text);
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Prism.Forms: the hook through which a platform project adds its own registrations
+// before the app's RegisterTypes runs.
+using Prism.Ioc;
+
+namespace Prism
+{
+    public interface IPlatformInitializer
+    {
+        void RegisterTypes(IContainerRegistry containerRegistry);
+    }
+}
