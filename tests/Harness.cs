@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Windows.Input;
+using Microsoft.AspNetCore.Builder;
+using ValmeRia.Stubs.Phone;
+using ValmeRia.Stubs.Server;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ValmeRia.Tests
+{
+    /// <summary>
+    /// Starts the app on the phone stand-in, as the start program does, on a machine of its own.
+    /// </summary>
+    internal static class Harness
+    {
+        private static readonly string MachineFolder = Path.Combine(Path.GetTempPath(), "valmeria-tests-" + Guid.NewGuid().ToString("N"));
+
+        [ModuleInitializer]
+        internal static void UseOwnMachineFolder() => Environment.SetEnvironmentVariable("XDG_DATA_HOME", MachineFolder);
+
+        /// <summary>
+        /// A fresh machine (no stored token or settings), online, then App started.
+        /// </summary>
+        public static App StartApp(bool freshMachine = true)
+        {
+            if (freshMachine && Directory.Exists(MachineFolder))
+            {
+                Directory.Delete(MachineFolder, true);
+            }
+
+            Connectivity.NetworkAccess = NetworkAccess.Internet;
+            return Phone.Start();
+        }
+
+        public static MasterDetailPage Main(App app) => (MasterDetailPage)app.MainPage;
+
+        public static Page Shown(App app) => Phone.CurrentPage(app.MainPage);
+
+        public static T ShownModel<T>(App app) => (T)Shown(app).BindingContext;
+
+        /// <summary>
+        /// Runs a command as a tap does, then the main thread until the condition holds.
+        /// </summary>
+        public static void Tap(ICommand command, object parameter, Func<bool> until)
+        {
+            command.Execute(parameter);
+            Phone.RunUntil(until);
+        }
+
+        public static void WaitFor<TPage>(App app) where TPage : Page => Phone.RunUntil(() => Shown(app) is TPage);
+
+        public static string LastAlert => Phone.Alerts.LastOrDefault()?.Message;
+
+        public static Uri LastOpened => Browser.Opened.LastOrDefault();
+    }
+
+    /// <summary>
+    /// The server stand-in on a free loopback port, with the app's HTTP pointed at it.
+    /// </summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        private readonly WebApplication server;
+
+        public ServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            server = ServerStandIn.Start(Port);
+            Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:" + Port);
+        }
+
+        public int Port { get; }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", null);
+            server.StopAsync().Wait();
+            ((IDisposable)server).Dispose();
+        }
+    }
+}
