@@ -8,9 +8,12 @@ using System.Windows.Input;
 using Microsoft.AspNetCore.Builder;
 using ValmeRia.Stubs.Phone;
 using ValmeRia.Stubs.Server;
+using ValmeRia.ViewModels;
+using ValmeRia.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
+using static ValmeRia.PageIds;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -56,6 +59,24 @@ namespace ValmeRia.Tests
         }
 
         public static void WaitFor<TPage>(App app) where TPage : Page => Phone.RunUntil(() => Shown(app) is TPage);
+
+        /// <summary>
+        /// Signs in on the login page that is shown, as the user types, and waits until the page
+        /// after it shows.
+        /// </summary>
+        public static void SignIn(App app, string user)
+        {
+            var login = ShownModel<LogIntoDorririaPageViewModel>(app);
+            login.Username = user;
+            login.Password = user + "-pass";
+            Tap(login.OnLoginButtonClickedCommand, null, () => !(Shown(app) is LogIntoDorririaPage));
+        }
+
+        public static void TapMenu(App app, CommonPageIds id)
+        {
+            var menu = (MainPageViewModel)Main(app).BindingContext;
+            menu.ItemTappedCommand.Execute(menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == id));
+        }
 
         public static string LastAlert => Phone.Alerts.LastOrDefault()?.Message;
 

@@ -1,6 +1,7 @@
 namespace ValmeRia.Models.Restful
 {
     using System;
+    using System.Net;
     using System.Net.Http;
     using System.Net.Http.Headers;
     using System.Threading.Tasks;
@@ -9,7 +10,8 @@ namespace ValmeRia.Models.Restful
     /// <summary>
     /// Sends requests to the provider's base address. When the environment variable
     /// VALMERIA_SERVER_URL is set, every request keeps its path and query but goes to that
-    /// scheme, host and port instead.
+    /// scheme, host and port instead. A request that gets no answer throws a WebException, with
+    /// ConnectFailure or, when it was cancelled or timed out, RequestCanceled.
     /// </summary>
     public class GenericApiClient : IApiClient
     {
@@ -49,11 +51,11 @@ namespace ValmeRia.Models.Restful
 
         public Task<HttpResponseMessage> GetAsync(string requestUri) => GetAsync(ToUri(requestUri));
 
-        public Task<HttpResponseMessage> GetAsync(Uri requestUri) => Client.GetAsync(Resolve(requestUri));
+        public Task<HttpResponseMessage> GetAsync(Uri requestUri) => SendAsync(() => Client.GetAsync(Resolve(requestUri)));
 
         public Task<HttpResponseMessage> PostAsync(string requestUri, HttpContent content) => PostAsync(ToUri(requestUri), content);
 
-        public Task<HttpResponseMessage> PostAsync(Uri requestUri, HttpContent content) => Client.PostAsync(Resolve(requestUri), content);
+        public Task<HttpResponseMessage> PostAsync(Uri requestUri, HttpContent content) => SendAsync(() => Client.PostAsync(Resolve(requestUri), content));
 
         protected virtual void ConfigureClient(IHttpClient client)
         {
@@ -63,6 +65,22 @@ namespace ValmeRia.Models.Restful
         protected void LogMessage(string message)
         {
             logger.LogMessage(message);
+        }
+
+        private static async Task<HttpResponseMessage> SendAsync(Func<Task<HttpResponseMessage>> send)
+        {
+            try
+            {
+                return await send().ConfigureAwait(false);
+            }
+            catch (HttpRequestException ex)
+            {
+                throw new WebException(ex.Message, ex, WebExceptionStatus.ConnectFailure, null);
+            }
+            catch (TaskCanceledException ex)
+            {
+                throw new WebException(ex.Message, ex, WebExceptionStatus.RequestCanceled, null);
+            }
         }
 
         private static Uri ToUri(string requestUri)

@@ -104,8 +104,14 @@ namespace ValmeRia.ViewModels.Community.Forum
             set => SetProperty(ref heightRequest, value);
         }
 
+        /// <summary>
+        /// The handlers are subscribed before the only load, which runs before the page is shown,
+        /// so its errors and a refused access reach this page.
+        /// </summary>
         public async Task InitializeAsync(INavigationParameters parameters)
         {
+            eventAggregator.GetEvent<ExceptionOccurredEvent>().Subscribe(HandleGetCategoriesAsyncException);
+            eventAggregator.GetEvent<UnAuthorizedEvent>().Subscribe(HandleUnAuthorizedEventException);
             accessToken = dorririaAuthentication.TokenInfo.Token;
             await GetCategoriesAsync();
         }
@@ -113,14 +119,12 @@ namespace ValmeRia.ViewModels.Community.Forum
         public void OnNavigatedFrom(INavigationParameters parameters)
         {
             eventAggregator.GetEvent<ExceptionOccurredEvent>().Unsubscribe(HandleGetCategoriesAsyncException);
-            // Both subscriptions live only while the page is shown, matching OnNavigatedTo.
+            // Both subscriptions, made in InitializeAsync, end when the page is left.
             eventAggregator.GetEvent<UnAuthorizedEvent>().Unsubscribe(HandleUnAuthorizedEventException);
         }
 
         public void OnNavigatedTo(INavigationParameters parameters)
         {
-            eventAggregator.GetEvent<ExceptionOccurredEvent>().Subscribe(HandleGetCategoriesAsyncException);
-            eventAggregator.GetEvent<UnAuthorizedEvent>().Subscribe(HandleUnAuthorizedEventException);
         }
 
         private void HandleUnAuthorizedEventException()
