@@ -96,6 +96,8 @@ namespace ValmeRia.ViewModels.Resources
             {
                 ConvertDisplay();
             }
+
+            CalculateDisplay();
         }
 
         public string DoubleFormat

@@ -1,3 +1,7 @@
+using System;
+using ValmeRia.Localization.Resx;
+using ValmeRia.ViewModels.Resources;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -6,6 +10,7 @@ namespace ValmeRia.Views.Resources
     /// <summary>
     /// Radial chip thinning calculator page.
     /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RctCalculatorPage : ContentPage
     {
         private RowDefinition InchMetricSwitch;
@@ -59,6 +64,18 @@ namespace ValmeRia.Views.Resources
         private Label RctContentComparisonHeader;
         private Label RctMaterialRemovalRateImprovementFormattedLabel;
         private Entry RctMaterialRemovalRateImprovementFormatted;
+
+        /// <summary>
+        /// Binds the two result entries to the view model's formatted properties by name, so
+        /// renaming either property silently breaks its binding and leaves the field blank.
+        /// </summary>
+        public RctCalculatorPage()
+        {
+            InitializeComponent();
+            RctMaterialRemovalRateFormatted.SetBinding(Entry.TextProperty, nameof(RctCalculatorPageViewModel.RctMaterialRemovalRateFormatted));
+            RctMaterialRemovalRateImprovementFormatted.SetBinding(Entry.TextProperty, nameof(RctCalculatorPageViewModel.RctMaterialRemovalRateImprovementFormatted));
+            UpdateFields();
+        }
 
         /// <summary>
         /// Every row is Auto height, so the grid grows with its content, and the ScrollView makes
@@ -205,6 +222,46 @@ namespace ValmeRia.Views.Resources
         }
 
         /// <summary>
+        /// Gives the headers and the field labels their texts (the view model switches only the
+        /// unit-bearing labels it holds), and copies a result when its label is tapped.
+        /// </summary>
+        private void UpdateFields()
+        {
+            ToolInfoHeader.Text = AppResources.RctContentToolInfoHeader;
+            NumberOfFlutesLabel.Text = AppResources.RctContentNumberOfFlutes;
+
+            RctContentTraditionalHeader.Text = AppResources.RctContentTraditionalHeader;
+            TraditionalFeedPerToothLabel.Text = AppResources.RctContentFeedPerTooth;
+            TraditionalSpindleSpeedLabel.Text = AppResources.RctContentSpindleSpeed;
+            TraditionalFeedRateLabel.Text = AppResources.RctContentFeedRate;
+            TraditionalWidthOfCutPercentageLabel.Text = AppResources.RctContentWidthOfCutPercentage;
+            TraditionalWidthOfCutFormattedLabel.Text = AppResources.RctContentWidthOfCut;
+            TraditionalDepthOfCutPercentageLabel.Text = AppResources.RctContentDepthOfCutPercentage;
+            TraditionalDepthOfCutFormattedLabel.Text = AppResources.RctContentDepthOfCut;
+
+            RadialChipThinningHeader.Text = AppResources.RctContentRadialChipThinningHeader;
+            RctAdjustedFeedPerToothFormattedLabel.Text = AppResources.RctContentAdjustedFeedPerTooth;
+            RctSpindleSpeedFormattedLabel.Text = AppResources.RctContentSpindleSpeed;
+            RctAdjustedFeedRateFormattedLabel.Text = AppResources.RctContentAdjustedFeedRate;
+            RctWidthOfCutPercentageLabel.Text = AppResources.RctContentWidthOfCutPercentage;
+            RctWidthOfCutFormattedLabel.Text = AppResources.RctContentWidthOfCut;
+            RctDepthOfCutPercentageLabel.Text = AppResources.RctContentDepthOfCutPercentage;
+            RctDepthOfCutFormattedLabel.Text = AppResources.RctContentDepthOfCut;
+            RctMaterialRemovalRateFormattedLabel.SetBinding(Label.TextProperty, nameof(RctCalculatorPageViewModel.RctContentMaterialRemovalRateLabel));
+
+            RctContentComparisonHeader.Text = AppResources.RctContentComparisonHeader;
+            RctMaterialRemovalRateImprovementFormattedLabel.Text = AppResources.RctContentMaterialRemovalRateImprovement;
+
+            var copyRate = new TapGestureRecognizer();
+            copyRate.Tapped += OnRctMaterialRemovalRateCopyToClipboardButtonTapped;
+            RctMaterialRemovalRateFormattedLabel.GestureRecognizers.Add(copyRate);
+
+            var copyImprovement = new TapGestureRecognizer();
+            copyImprovement.Tapped += OnRctMaterialRemovalRateImprovementCopyToClipboardButtonTapped;
+            RctMaterialRemovalRateImprovementFormattedLabel.GestureRecognizers.Add(copyImprovement);
+        }
+
+        /// <summary>
         /// Adds one row per call, so the order of AddHeader and AddField calls fixes the order of
         /// sections on screen.
         /// </summary>
@@ -231,6 +288,26 @@ namespace ValmeRia.Views.Resources
             int index = grid.RowDefinitions.Count - 1;
             grid.Children.Add(label, 0, index);
             grid.Children.Add(entry, 1, index);
+        }
+
+        private void OnRctMaterialRemovalRateCopyToClipboardButtonTapped(object sender, EventArgs e)
+        {
+            // While the label text contains "loading" in any case, the tap does nothing, so no
+            // half-ready value is copied and no toast appears.
+            if (((RctCalculatorPageViewModel) BindingContext).RctContentMaterialRemovalRateLabel.ToLower().Contains("loading")) return;
+
+            // The copy task is not awaited, so the toast can show before the clipboard write
+            // finishes or even if it fails.
+            Clipboard.SetTextAsync(RctMaterialRemovalRateFormatted.Text);
+            DependencyService.Get<Interface.IToast>().MakeToast("Copied Material Removal Rate to clipboard!");
+        }
+
+        private void OnRctMaterialRemovalRateImprovementCopyToClipboardButtonTapped(object sender, EventArgs e)
+        {
+            if (((RctCalculatorPageViewModel)BindingContext).RctContentMaterialRemovalRateLabel.ToLower().Contains("loading")) return;
+
+            Clipboard.SetTextAsync(RctMaterialRemovalRateImprovementFormatted.Text);
+            DependencyService.Get<Interface.IToast>().MakeToast("Copied Material Removal Rate Improvement to clipboard!");
         }
     }
 }
