@@ -131,6 +131,7 @@ namespace ValmeRia
             containerRegistry.RegisterForNavigation<AddOnsPage>();
             containerRegistry.RegisterForNavigation<ThirdPartyAddOnsPage, ThirdPartyAddOnsPageViewModel>();
             containerRegistry.RegisterForNavigation<DrillTapChartPage>();
+            containerRegistry.RegisterForNavigation<DynamicCalculatorPage>();
             containerRegistry.RegisterForNavigation<RctCalculatorPage>();
             containerRegistry.RegisterForNavigation<TutorialsPage>();
             containerRegistry.RegisterForNavigation<TutorialContentPage>();

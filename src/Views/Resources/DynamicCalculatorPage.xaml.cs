@@ -1,11 +1,18 @@
 using ValmeRia.ViewModels.Resources;
 
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace ValmeRia.Views.Resources
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DynamicCalculatorPage
     {
+        public DynamicCalculatorPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Runs again on every BindingContext change, so the bindings below are set against
         /// whatever object is the current context.
