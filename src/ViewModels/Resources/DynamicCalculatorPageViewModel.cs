@@ -300,8 +300,8 @@ namespace ValmeRia.ViewModels.Resources
 
         /// <summary>
         /// CalculateDisplay sets the *Result values after the inch setters have raised their
-        /// notifications. The bound text is still correct because the notifications are handled
-        /// after CalculateDisplay returns.
+        /// notifications, which bindings handle at once; so CalculateDisplay ends by notifying all
+        /// properties, and the bound text shows the new result.
         /// </summary>
         public string TargetChipPerToothFormatted => string.Format(DoubleFormat, TargetChipPerToothResult);
 
@@ -967,6 +967,8 @@ namespace ValmeRia.ViewModels.Resources
                 RequiredSpindleTorqueResult = RequiredSpindleTorque;
                 TorqueResult = Torque;
             }
+
+            RaisePropertyChanged(string.Empty);
         }
 
         /// <summary>
