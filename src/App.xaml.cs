@@ -121,6 +121,7 @@ namespace ValmeRia
             containerRegistry.RegisterForNavigation<ForumCategoriesPage>();
             containerRegistry.RegisterForNavigation<ForumTopicsPage>();
             containerRegistry.RegisterForNavigation<ForumPostsPage>();
+            containerRegistry.RegisterForNavigation<KnowledgeBasePage>();
             containerRegistry.RegisterForNavigation<KnowledgeBaseCategoriesAndTopicsPage>();
             containerRegistry.RegisterForNavigation<KnowledgeBaseTopicsPage>();
             containerRegistry.RegisterForNavigation<KnowledgeBaseDetailsPage>();

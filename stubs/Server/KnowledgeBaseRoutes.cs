@@ -78,10 +78,11 @@ namespace ValmeRia.Stubs.Server
                 iconName = article.IconName
             }).ToList();
 
+            // A page past the last one carries no results at all.
             return Results.Json(new
             {
                 total = articles.Count,
-                results,
+                results = results.Count > 0 ? results : null,
                 iconName = category.IconName,
                 links = ServerStandIn.PageLinks(path, page, data.PageSize, articles.Count, ServerStandIn.Link(path, "Category"))
             });

@@ -125,9 +125,8 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
         private bool CanItemTappedCommand()
         {
-            // The command is enabled only once a loaded detail has comments. Nothing here calls
-            // RaiseCanExecuteChanged, so the button keeps whatever state it was first evaluated
-            // with.
+            // The command is enabled only once a loaded detail has comments; SetContent re-raises
+            // CanExecuteChanged once the detail is set.
             return detail?.NumberOfComments > 0 && !IsRefreshing;
         }
 
@@ -194,6 +193,7 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
             Html = detail?.Detail.DisplayText.Trim();
             TitleArticle = detail?.Detail.DisplayTitle;
             Comments = detail?.Comments;
+            ItemTappedCommand.RaiseCanExecuteChanged();
         }
     }
 }

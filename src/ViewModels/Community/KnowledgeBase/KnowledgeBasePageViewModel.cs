@@ -165,7 +165,11 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
         {
             // The token is read once here and reused by every later fetch on this page.
             accessToken = dorririaAuthentication.TokenInfo.Token;
+            // The guides load before the page is shown and OnNavigatedTo runs, so the handlers
+            // are attached for the load too, or an access-denied answer would go unseen.
+            OnNavigatedTo(parameters);
             await GetGuidesAsync();
+            OnNavigatedFrom(parameters);
         }
 
         /// <summary>
