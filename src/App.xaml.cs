@@ -126,6 +126,8 @@ namespace ValmeRia
             containerRegistry.RegisterForNavigation<KnowledgeBaseDetailsPage>();
             containerRegistry.RegisterForNavigation<KnowledgeBaseCommentsPage>();
             containerRegistry.RegisterForNavigation<NewsFeedsPage>();
+            containerRegistry.RegisterForNavigation<VideosPage>();
+            containerRegistry.RegisterForNavigation<VideosResultsPage>();
             containerRegistry.RegisterForNavigation<MyResellerPage>();
             containerRegistry.RegisterForNavigation<ProductsPage>();
             containerRegistry.RegisterForNavigation<AddOnsPage>();
