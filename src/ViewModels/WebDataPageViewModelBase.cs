@@ -129,6 +129,13 @@ namespace ValmeRia.ViewModels
         /// </summary>
         private async void OnRefreshCommand()
         {
+            // A load sets IsRefreshing, which makes the page's RefreshView run this command: skip
+            // that run. A pull leaves IsRefreshing false (the page binds it one way).
+            if (this.IsRefreshing)
+            {
+                return;
+            }
+
             // Unlike the first load, a manual refresh checks the connection and alerts the user
             // first.
             if (!this.connectivity.IsConnected())

@@ -130,9 +130,13 @@ namespace ValmeRia.Services.Videos
         {
             try
             {
-                if (this.currentResults is null || string.IsNullOrEmpty(this.currentResults.NextPageToken))
+                if (this.currentResults is null)
                 {
                     this.currentResults = await this.youtubeService.GetFeedAsync();
+                }
+                else if (string.IsNullOrEmpty(this.currentResults.NextPageToken))
+                {
+                    return (new List<VideoViewModel>());
                 }
                 else
                 {
