@@ -104,27 +104,27 @@ namespace ValmeRia.ViewModels.Community.Forum
             set => SetProperty(ref heightRequest, value);
         }
 
-        /// <summary>
-        /// The handlers are subscribed before the only load, which runs before the page is shown,
-        /// so its errors and a refused access reach this page.
-        /// </summary>
         public async Task InitializeAsync(INavigationParameters parameters)
         {
-            eventAggregator.GetEvent<ExceptionOccurredEvent>().Subscribe(HandleGetCategoriesAsyncException);
-            eventAggregator.GetEvent<UnAuthorizedEvent>().Subscribe(HandleUnAuthorizedEventException);
             accessToken = dorririaAuthentication.TokenInfo.Token;
+            // The categories load before the page is shown and OnNavigatedTo runs, so the handlers
+            // are attached for the load too, or an access-denied answer would go unseen.
+            OnNavigatedTo(parameters);
             await GetCategoriesAsync();
+            OnNavigatedFrom(parameters);
         }
 
         public void OnNavigatedFrom(INavigationParameters parameters)
         {
             eventAggregator.GetEvent<ExceptionOccurredEvent>().Unsubscribe(HandleGetCategoriesAsyncException);
-            // Both subscriptions, made in InitializeAsync, end when the page is left.
+            // Both subscriptions live only while the page is shown, matching OnNavigatedTo.
             eventAggregator.GetEvent<UnAuthorizedEvent>().Unsubscribe(HandleUnAuthorizedEventException);
         }
 
         public void OnNavigatedTo(INavigationParameters parameters)
         {
+            eventAggregator.GetEvent<ExceptionOccurredEvent>().Subscribe(HandleGetCategoriesAsyncException);
+            eventAggregator.GetEvent<UnAuthorizedEvent>().Subscribe(HandleUnAuthorizedEventException);
         }
 
         private void HandleUnAuthorizedEventException()
