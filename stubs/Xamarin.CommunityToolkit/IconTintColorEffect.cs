@@ -1,9 +1,7 @@
 // Stand-in for Xamarin.CommunityToolkit's IconTintColorEffect: the attached property TintColor,
-// settable from XAML (xmlns http://xamarin.com/schemas/2020/toolkit). With no renderer there is no
-// image to tint, so the property only stores the color.
+// settable from XAML. With no renderer there is no image to tint, so the property only stores the
+// color.
 using Xamarin.Forms;
-
-[assembly: XmlnsDefinition("http://xamarin.com/schemas/2020/toolkit", "Xamarin.CommunityToolkit.Effects")]
 
 namespace Xamarin.CommunityToolkit.Effects
 {
