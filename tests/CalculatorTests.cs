@@ -169,9 +169,8 @@ namespace ValmeRia.Tests
         private static TPage Open<TPage>(CommonPageIds id) where TPage : Page
         {
             var app = Harness.StartApp();
-            var menu = (MainPageViewModel)Harness.Main(app).BindingContext;
-            var item = menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == id);
-            Harness.Tap(menu.ItemTappedCommand, item, () => Harness.Shown(app) is TPage);
+            Harness.TapMenu(app, id);
+            Harness.WaitFor<TPage>(app);
             return (TPage)Harness.Shown(app);
         }
 

@@ -99,7 +99,7 @@ namespace ValmeRia.Tests
             var empty = Harness.ShownModel<ForumTopicsPageViewModel>(app);
             Assert.True(empty.ShowNoResultsMessage);
             Assert.Equal(string.Format(AppResources.ForumNoPostsInThisForum, empty.Title), empty.NoResultsMessage);
-            ((NavigationPage)Harness.Main(app).Detail).PopAsync();
+            ((NavigationPage)Harness.MainPage(app).Detail).PopAsync();
             Phone.RunUntil(() => Harness.Shown(app) is ForumCategoriesPage);
 
             var alerts = Phone.Alerts.Count;
@@ -114,7 +114,7 @@ namespace ValmeRia.Tests
             }
 
             Assert.Equal(AppResources.AlertConnectionFailedMessage, Harness.LastAlert);
-            ((NavigationPage)Harness.Main(app).Detail).PopAsync();
+            ((NavigationPage)Harness.MainPage(app).Detail).PopAsync();
             Harness.Tap(forums.ItemTappedCommand, forums.Menu[0], () => Harness.ShownModel<object>(app) is ForumTopicsPageViewModel { TopicData: not null });
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Microsoft.AspNetCore.Builder;
 using ValmeRia.Stubs.Phone;
@@ -43,7 +44,7 @@ namespace ValmeRia.Tests
             return Phone.Start();
         }
 
-        public static MasterDetailPage Main(App app) => (MasterDetailPage)app.MainPage;
+        public static MasterDetailPage MainPage(App app) => (MasterDetailPage)app.MainPage;
 
         public static Page Shown(App app) => Phone.CurrentPage(app.MainPage);
 
@@ -74,8 +75,19 @@ namespace ValmeRia.Tests
 
         public static void TapMenu(App app, CommonPageIds id)
         {
-            var menu = (MainPageViewModel)Main(app).BindingContext;
+            var menu = (MainPageViewModel)MainPage(app).BindingContext;
             menu.ItemTappedCommand.Execute(menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == id));
+        }
+
+        /// <summary>
+        /// Runs the main thread until the task the app started has completed.
+        /// </summary>
+        public static void Await(Task task) => Phone.RunUntil(() => task.IsCompleted);
+
+        public static T Await<T>(Task<T> task)
+        {
+            Await((Task)task);
+            return task.Result;
         }
 
         public static string LastAlert => Phone.Alerts.LastOrDefault()?.Message;

@@ -47,7 +47,7 @@ namespace ValmeRia.Tests
             Assert.Equal("Rest machining after a roughing pass", detail.TitleArticle);
             Assert.StartsWith("<h2>Rest machining</h2><p>Select the roughing operation", text.Html);
 
-            ((NavigationPage)Harness.Main(app).Detail).PopToRootAsync();
+            ((NavigationPage)Harness.MainPage(app).Detail).PopToRootAsync();
             Harness.Tap(guides.ItemTappedCommand, guides.Menu[0], () => Harness.Shown(app) is KnowledgeBaseTopicsPage);
             var gettingStarted = Harness.ShownModel<KnowledgeBaseTopicsPageViewModel>(app);
             Assert.Equal(new[] { 1001, 1002, 1003 }, gettingStarted.Articles.Select(a => a.Id));
@@ -97,7 +97,7 @@ namespace ValmeRia.Tests
             Assert.Equal(new[] { "Clear and short, thank you.", "Worked on Windows 11 without any trouble." }, shown.Comments.Select(c => c.Text));
             Assert.Equal("Installing the software", shown.TitleArticle);
 
-            var navigation = (NavigationPage)Harness.Main(app).Detail;
+            var navigation = (NavigationPage)Harness.MainPage(app).Detail;
             navigation.PopAsync();
             navigation.PopAsync();
             Harness.WaitFor<KnowledgeBaseTopicsPage>(app);
@@ -115,7 +115,7 @@ namespace ValmeRia.Tests
             var app = Harness.StartApp();
             var home = Harness.ShownModel<HomePageViewModel>(app);
             Harness.Tap(home.OnSelectedMenu, home.CommunityMenu.Single(i => i.PageId == CommonPageIds.KnowledgeBase), () => Harness.Shown(app) is LogIntoDorririaPage);
-            SignIn(app, "noaccess1");
+            Harness.SignIn(app, "noaccess1");
             var denied = Harness.Shown(app).FindByName<Label>("AccessDeniedLabel");
             Phone.RunUntil(() => denied.IsVisible);
             Assert.Equal(AppResources.AlertMessageUnAuthorizedKnowledgeBase, denied.Text);
@@ -143,36 +143,36 @@ namespace ValmeRia.Tests
             var app = Harness.StartApp();
             var authentication = app.Container.Resolve<IDorririaAuthentication>();
             authentication.UpdateUserCredentials(new UserCredentials { User = "customer1", Password = "customer1-pass" });
-            Await(authentication.GetToken());
+            Harness.Await(authentication.GetToken());
             var token = authentication.TokenInfo.Token;
             var manager = app.Container.Resolve<IKnowledgeBaseManager>();
 
-            var guides = Await(manager.GetKnowledgeGuideAsync(token));
+            var guides = Harness.Await(manager.GetKnowledgeGuideAsync(token));
             Assert.Equal("/api/kb/categories/1/articles", guides[0].ArticleUri);
             Assert.Null(guides[0].Categories);
 
-            var products = Await(manager.GetCategoriesAndTopicsAsync(token, guides[1]));
+            var products = Harness.Await(manager.GetCategoriesAndTopicsAsync(token, guides[1]));
             Assert.Equal(new[] { "/api/kb/categories/21/articles", "/api/kb/categories/22/articles" }, products.Categories.Select(c => c.ArticleUri));
             Assert.Equal("/api/kb/articles/2001", products.ArticleResults[0].DetailsUri);
             Assert.Null(products.NextPageUri);
 
-            var first = Await(manager.GetArticlesAsync(token, guides[0].ArticleUri));
+            var first = Harness.Await(manager.GetArticlesAsync(token, guides[0].ArticleUri));
             Assert.Equal("/api/kb/categories/1/articles?page=2", first.NextPageUri);
             Assert.Equal("/api/kb/categories/1/articles", first.CategoryUri);
             Assert.Equal("/api/kb/categories/1/articles", first.Articles[0].CategoryUri);
             Assert.Null(first.Articles[0].AllCategoriesUri);
-            Assert.Null(Await(manager.GetNextArticlesAsync(token, first.NextPageUri)).NextPageUri);
+            Assert.Null(Harness.Await(manager.GetNextArticlesAsync(token, first.NextPageUri)).NextPageUri);
 
-            var pastTheEnd = Await(manager.GetNextArticlesAsync(token, "/api/kb/categories/1/articles?page=3"));
+            var pastTheEnd = Harness.Await(manager.GetNextArticlesAsync(token, "/api/kb/categories/1/articles?page=3"));
             Assert.Equal(5, pastTheEnd.Total);
             Assert.Empty(pastTheEnd.Articles);
 
-            var withComments = Await(manager.GetDetailAsync(token, "/api/kb/articles/2101"));
+            var withComments = Harness.Await(manager.GetDetailAsync(token, "/api/kb/articles/2101"));
             Assert.Equal(3, withComments.NumberOfComments);
             Assert.Equal(new[] { 50101, 50102, 50103 }, withComments.Comments.Select(c => c.Id));
             Assert.All(withComments.Comments, c => Assert.Equal(2101, c.ArticleId));
-            Assert.Equal(0, Await(manager.GetDetailAsync(token, "/api/kb/articles/1002")).NumberOfComments);
-            Assert.Null(Await(manager.GetDetailAsync(token, "/api/kb/articles/abc")));
+            Assert.Equal(0, Harness.Await(manager.GetDetailAsync(token, "/api/kb/articles/1002")).NumberOfComments);
+            Assert.Null(Harness.Await(manager.GetDetailAsync(token, "/api/kb/articles/abc")));
         }
 
         /// <summary>
@@ -181,19 +181,11 @@ namespace ValmeRia.Tests
         private static App SignInFromSideMenu(string user)
         {
             var app = Harness.StartApp();
-            var menu = (MainPageViewModel)Harness.Main(app).BindingContext;
-            var item = menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == CommonPageIds.KnowledgeBase);
-            Harness.Tap(menu.ItemTappedCommand, item, () => Harness.Shown(app) is LogIntoDorririaPage);
-            SignIn(app, user);
+            Harness.TapMenu(app, CommonPageIds.KnowledgeBase);
+            Harness.WaitFor<LogIntoDorririaPage>(app);
+            Harness.SignIn(app, user);
+            Assert.IsType<KnowledgeBasePage>(Harness.Shown(app));
             return app;
-        }
-
-        private static void SignIn(App app, string user)
-        {
-            var login = Harness.ShownModel<LogIntoDorririaPageViewModel>(app);
-            login.Username = user;
-            login.Password = user + "-pass";
-            Harness.Tap(login.OnLoginButtonClickedCommand, null, () => Harness.Shown(app) is KnowledgeBasePage);
         }
 
         /// <summary>
@@ -202,14 +194,6 @@ namespace ValmeRia.Tests
         private static void Select(App app, string list, object item)
         {
             Harness.Shown(app).FindByName<CollectionView>(list).SelectedItem = item;
-        }
-
-        private static void Await(Task task) => Phone.RunUntil(() => task.IsCompleted);
-
-        private static T Await<T>(Task<T> task)
-        {
-            Phone.RunUntil(() => task.IsCompleted);
-            return task.Result;
         }
     }
 }

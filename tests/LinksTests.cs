@@ -108,14 +108,14 @@ namespace ValmeRia.Tests
         {
             var app = Harness.StartApp();
             var enhancements = app.Container.Resolve<IProductManager>();
-            Assert.Contains("<h1>What's new", Download(enhancements));
+            Assert.Contains("<h1>What's new", Harness.Await(enhancements.DownloadLatestEnhancementsAsync()));
 
             string published = null;
             app.Container.Resolve<IEventAggregator>().GetEvent<ExceptionOccurredEvent>().Subscribe(message => published = message);
             try
             {
                 Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:1");
-                Assert.Null(Download(enhancements));
+                Assert.Null(Harness.Await(enhancements.DownloadLatestEnhancementsAsync()));
             }
             finally
             {
@@ -123,13 +123,6 @@ namespace ValmeRia.Tests
             }
 
             Assert.Equal(AppResources.AlertConnectionFailedMessage, published);
-        }
-
-        private static string Download(IProductManager enhancements)
-        {
-            var download = enhancements.DownloadLatestEnhancementsAsync();
-            Phone.RunUntil(() => download.IsCompleted);
-            return download.Result;
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace ValmeRia.Tests
         public void StartShowsTheMenuAndHomeAndSleepKeepsTheToken()
         {
             var app = Harness.StartApp();
-            var main = Harness.Main(app);
+            var main = Harness.MainPage(app);
             var menu = (MainPageViewModel)main.BindingContext;
             var home = Harness.ShownModel<HomePageViewModel>(app);
 
@@ -52,7 +52,7 @@ namespace ValmeRia.Tests
         public void SideMenuItemsBecomeTheDetailWithTheMenuKept()
         {
             var app = Harness.StartApp();
-            var main = Harness.Main(app);
+            var main = Harness.MainPage(app);
             var menu = (MainPageViewModel)main.BindingContext;
             HamburgerMenuItem Item(CommonPageIds id) => menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == id);
 
@@ -90,7 +90,7 @@ namespace ValmeRia.Tests
         {
             var app = Harness.StartApp();
             var home = Harness.ShownModel<HomePageViewModel>(app);
-            var navigation = (NavigationPage)Harness.Main(app).Detail;
+            var navigation = (NavigationPage)Harness.MainPage(app).Detail;
 
             Harness.Tap(home.OnSelectedMenu, home.ProductInfoMenu.Single(i => i.PageId == CommonPageIds.AddOns), () => Harness.Shown(app) is AddOnsPage);
             Assert.IsType<HomePage>(navigation.RootPage);

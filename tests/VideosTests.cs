@@ -127,7 +127,7 @@ namespace ValmeRia.Tests
             var app = Harness.StartApp();
             var parameters = new NavigationParameters { { "videoSource", "VRcam000056" } };
 
-            var result = Await(app.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/HomePage/VideosResultsPage", parameters));
+            var result = Harness.Await(app.Container.Resolve<INavigationService>().NavigateAsync("NavigationPage/HomePage/VideosResultsPage", parameters));
             var page = Assert.IsType<VideosResultsPage>(Harness.Shown(app));
             var player = (YouTubePlayerWebView)((AbsoluteLayout)page.Content).Children.Single();
 
@@ -146,11 +146,11 @@ namespace ValmeRia.Tests
         {
             var secrets = Harness.StartApp().Container.Resolve<IAppSecretService>();
 
-            var android = Await(secrets.GetDorririaCredentialsAsync());
-            var facebook = Await(secrets.GetFacebookCredentialsAsync());
-            var twitter = Await(secrets.GetTwitterCredentialsAsync());
+            var android = Harness.Await(secrets.GetDorririaCredentialsAsync());
+            var facebook = Harness.Await(secrets.GetFacebookCredentialsAsync());
+            var twitter = Harness.Await(secrets.GetTwitterCredentialsAsync());
 
-            Assert.Equal("youtube-key-5c0e2d", Await(secrets.GetYouTubeKeyAsync()));
+            Assert.Equal("youtube-key-5c0e2d", Harness.Await(secrets.GetYouTubeKeyAsync()));
             Assert.Equal(("valmeria-android", "android-secret-2c84e5"), (android.ClientId, android.Secret));
             Assert.Equal(("facebook-client-4417", "facebook-secret-93ab"), (facebook.ClientId, facebook.Secret));
             Assert.Equal(("twitter-client-2208", "twitter-secret-61fe"), (twitter.ClientId, twitter.Secret));
@@ -182,7 +182,7 @@ namespace ValmeRia.Tests
                     ContentDetails = new VideoContentDetails { Duration = "PT4M" }
                 });
 
-            var videos = Await(new VideosManager(youTube).GetVideosAsync()).ToList();
+            var videos = Harness.Await(new VideosManager(youTube).GetVideosAsync()).ToList();
 
             Assert.Equal(("full", "Full", published.ToLocalTime()), (videos[0].VideoId, videos[0].Title, videos[0].CreatedDate));
             Assert.Equal(new Uri("https://i.ytimg.com/vi/full/mqdefault.jpg"), videos[0].ThumbnailSource);
@@ -194,9 +194,8 @@ namespace ValmeRia.Tests
 
         private static void ShowVideos(App app)
         {
-            var menu = (MainPageViewModel)Harness.Main(app).BindingContext;
-            var item = menu.AllMenusGrouped.SelectMany(g => g).Single(i => i.PageId == CommonPageIds.Videos);
-            Harness.Tap(menu.ItemTappedCommand, item, () => Harness.Shown(app) is VideosPage);
+            Harness.TapMenu(app, CommonPageIds.Videos);
+            Harness.WaitFor<VideosPage>(app);
         }
 
         private static (VideosPage Page, VideosPageViewModel Model) OpenVideos(App app)
@@ -214,12 +213,6 @@ namespace ValmeRia.Tests
         {
             var end = DateTime.UtcNow + time;
             Phone.RunUntil(() => DateTime.UtcNow > end);
-        }
-
-        private static T Await<T>(Task<T> task)
-        {
-            Phone.RunUntil(() => task.IsCompleted);
-            return task.Result;
         }
 
         /// <summary>
