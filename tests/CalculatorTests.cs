@@ -168,10 +168,7 @@ namespace ValmeRia.Tests
 
         private static TPage Open<TPage>(CommonPageIds id) where TPage : Page
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, id);
-            Harness.WaitFor<TPage>(app);
-            return (TPage)Harness.Shown(app);
+            return (TPage)Harness.Shown(Harness.Open<TPage>(id));
         }
 
         /// <summary>

@@ -166,12 +166,7 @@ namespace ValmeRia.Tests
 
         private static App OpenForum(string user)
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.Forum);
-            Harness.WaitFor<LogIntoDorririaPage>(app);
-            Harness.SignIn(app, user);
-            Assert.IsType<ForumsPage>(Harness.Shown(app));
-            return app;
+            return Harness.Open<ForumsPage>(CommonPageIds.Forum, user);
         }
 
         private class FakeForumService : IForumService

@@ -62,6 +62,25 @@ namespace ValmeRia.Tests
         public static void WaitFor<TPage>(App app) where TPage : Page => Phone.RunUntil(() => Shown(app) is TPage);
 
         /// <summary>
+        /// Starts the app and opens a side-menu page, signing in as the user on the login page it
+        /// leads to when a user is given.
+        /// </summary>
+        public static App Open<TPage>(CommonPageIds id, string user = null) where TPage : Page
+        {
+            var app = StartApp();
+            TapMenu(app, id);
+
+            if (user != null)
+            {
+                WaitFor<LogIntoDorririaPage>(app);
+                SignIn(app, user);
+            }
+
+            WaitFor<TPage>(app);
+            return app;
+        }
+
+        /// <summary>
         /// Signs in on the login page that is shown, as the user types, and waits until the page
         /// after it shows.
         /// </summary>

@@ -180,12 +180,7 @@ namespace ValmeRia.Tests
         /// </summary>
         private static App SignInFromSideMenu(string user)
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.KnowledgeBase);
-            Harness.WaitFor<LogIntoDorririaPage>(app);
-            Harness.SignIn(app, user);
-            Assert.IsType<KnowledgeBasePage>(Harness.Shown(app));
-            return app;
+            return Harness.Open<KnowledgeBasePage>(CommonPageIds.KnowledgeBase, user);
         }
 
         /// <summary>

@@ -34,9 +34,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void NewsFeedsListTheChannelsAndOpenThem()
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.NewsFeeds);
-            Harness.WaitFor<NewsFeedsPage>(app);
+            var app = Harness.Open<NewsFeedsPage>(CommonPageIds.NewsFeeds);
             var feeds = Harness.ShownModel<NewsFeedsPageViewModel>(app);
 
             Assert.Equal(new[] { "Facebook", "Instagram", "LinkedIn", "Twitter" }, feeds.Menu.Select(m => m.DisplayText));
@@ -48,9 +46,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void ProductPagesOpenTheirItemsWebPages()
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.Products);
-            Harness.WaitFor<ProductsPage>(app);
+            var app = Harness.Open<ProductsPage>(CommonPageIds.Products);
             var products = Harness.ShownModel<ProductsPageViewModel>(app);
             Assert.Equal(10, products.Menu.Count);
             Select(app, products.Menu.Single(m => m.PageId == CommonPageIds.ProductWire), () => Harness.LastOpened?.AbsolutePath == "/solutions/wire/");
@@ -74,10 +70,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void TutorialsOpenTheirContentAndTheirDocument()
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.Tutorials);
-            Harness.WaitFor<LogIntoDorririaPage>(app);
-            Harness.SignIn(app, "customer1");
+            var app = Harness.Open<TutorialsPage>(CommonPageIds.Tutorials, "customer1");
             var tutorials = Harness.ShownModel<TutorialsPageViewModel>(app);
             Assert.Equal(20, tutorials.Menu.Count);
             Assert.Equal(tutorials.Menu.Select(m => m.DisplayText).OrderBy(t => t), tutorials.Menu.Select(m => m.DisplayText));

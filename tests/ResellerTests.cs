@@ -101,12 +101,7 @@ namespace ValmeRia.Tests
 
         private static Page OpenMyReseller(string user)
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.MyReseller);
-            Harness.WaitFor<LogIntoDorririaPage>(app);
-            Harness.SignIn(app, user);
-            var page = Harness.Shown(app);
-            Assert.IsType<MyResellerPage>(page);
+            var page = Harness.Shown(Harness.Open<MyResellerPage>(CommonPageIds.MyReseller, user));
             Phone.RunUntil(() => !((MyResellerPageViewModel)page.BindingContext).IsBusy);
             return page;
         }

@@ -62,11 +62,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void StoredTokenKeepsTheUserSignedInAndIsRefreshedWhenExpired()
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.Forum);
-            Harness.WaitFor<LogIntoDorririaPage>(app);
-            Harness.SignIn(app, "customer1");
-            Assert.IsType<ForumsPage>(Harness.Shown(app));
+            var app = Harness.Open<ForumsPage>(CommonPageIds.Forum, "customer1");
             app.SendSleep();
 
             var storage = new FileStorageService();
@@ -97,9 +93,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void SettingsShowsTheSignedInUserAndSignsInAndOut()
         {
-            var app = Harness.StartApp();
-            Harness.TapMenu(app, CommonPageIds.Settings);
-            Harness.WaitFor<SettingsPage>(app);
+            var app = Harness.Open<SettingsPage>(CommonPageIds.Settings);
             var settings = Harness.ShownModel<SettingsPageViewModel>(app);
             Assert.Equal(AppResources.SettingsPageDorririaLoginLabelText, settings.LoginLabelText);
             Assert.Equal(AppResources.SettingsPageLoginButtonText, settings.LoginButtonText);
