@@ -131,6 +131,9 @@ namespace ValmeRia.Tests
             Assert.Equal(AppResources.MaterialSteel, model.SelectedMaterial.Name);
             Changes(() => hardness.SelectedIndex = 0, "SurfaceSpeedFormatted", "MaterialRemovalRateFormatted");
             Changes(() => rigidity.SelectedIndex = 5, "WidthOfCutFormatted", "TargetChipPerToothFormatted", "TorqueFormatted");
+            // The adjusted chip load is the target one (after rigidity and depth) thinned by the radial engagement.
+            var thinning = Math.Sqrt(1 - Math.Pow(1 - 2 * model.WidthOfCut / model.ToolDiameter, 2));
+            Assert.Equal(model.TargetChipPerTooth / thinning, model.AdjustedChipPerTooth, 12);
             Changes(() => Field<Entry>(page, "ToolDiameterResult").Text = "0.625", "RevolutionsPerMinuteResult", "WidthOfCutFormatted", "MaterialRemovalRateFormatted");
         }
 
@@ -164,6 +167,25 @@ namespace ValmeRia.Tests
             var chart = Assert.IsType<Image>(zoom.Content);
             Assert.Equal("drilltapchart2020.png", Assert.IsType<FileImageSource>(chart.Source).File);
             Assert.Equal(AppResources.MenuDrillTapChart, page.Title);
+
+            // The phone lays the page out; a pinch zooms the chart alone, and a pan past its left
+            // edge springs back to the edge when released.
+            page.Layout(new Rectangle(0, 0, 411, 683));
+            var pinch = (IPinchGestureController)zoom.GestureRecognizers.OfType<PinchGestureRecognizer>().Single();
+            var pan = (IPanGestureController)zoom.GestureRecognizers.OfType<PanGestureRecognizer>().Single();
+            pinch.SendPinchStarted(zoom, new Point(0.5, 0.5));
+            pinch.SendPinch(zoom, 1.5, new Point(0.5, 0.5));
+            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            pinch.SendPinchEnded(zoom);
+            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Assert.Equal((1.5, 1.0), (chart.Scale, zoom.Scale));
+
+            pan.SendPanStarted(zoom, 1);
+            pan.SendPan(zoom, 1000, 0, 1);
+            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            pan.SendPanCompleted(zoom, 1);
+            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Assert.Equal(0, chart.TranslationX);
         }
 
         private static TPage Open<TPage>(CommonPageIds id) where TPage : Page

@@ -109,6 +109,15 @@ namespace ValmeRia.Tests
             return task.Result;
         }
 
+        /// <summary>
+        /// Runs the main thread for a while, so that work the app should not have started shows.
+        /// </summary>
+        public static void RunFor(TimeSpan time)
+        {
+            var end = DateTime.UtcNow + time;
+            Phone.RunUntil(() => DateTime.UtcNow > end);
+        }
+
         public static string LastAlert => Phone.Alerts.LastOrDefault()?.Message;
 
         public static Uri LastOpened => Browser.Opened.LastOrDefault();

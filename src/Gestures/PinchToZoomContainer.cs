@@ -60,11 +60,10 @@ namespace ValmeRia.Gestures
                             parentView.Content.AnchorX = 0;
                             parentView.Content.AnchorY = 0;
 
-                            // These sizes come from WidthRequest and HeightRequest, which stay -1
-                            // unless the content sets them, so the Completed bounds depend on
-                            // that.
-                            originalWidth = Content.WidthRequest;
-                            originalHeight = Content.HeightRequest;
+                            // The laid-out size, which the scale leaves unchanged, bounds the
+                            // content when the gesture completes.
+                            originalWidth = Content.Width;
+                            originalHeight = Content.Height;
 
                             break;
                         }
@@ -108,10 +107,6 @@ namespace ValmeRia.Gestures
 
                             parentView.Content.TranslateTo(actualTargetXContent, actualTargetYContent, 0, Easing.Linear);
                             parentView.Content.Scale = currentScale;
-
-                            // The container is also scaled, so the content's on-screen zoom
-                            // compounds both scales.
-                            this.ScaleTo(currentScale);
                             break;
                         }
                     case GestureStatus.Completed:
@@ -197,8 +192,8 @@ namespace ValmeRia.Gestures
                 {
                     case GestureStatus.Started:
                         {
-                            originalWidth = Content.WidthRequest;
-                            originalHeight = Content.HeightRequest;
+                            originalWidth = Content.Width;
+                            originalHeight = Content.Height;
                             break;
                         }
 
@@ -262,14 +257,6 @@ namespace ValmeRia.Gestures
                             if (double.IsNaN(yOffset) || double.IsPositiveInfinity(yOffset) || double.IsNegativeInfinity(yOffset) || double.IsInfinity(yOffset))
                             {
                                 yOffset = previousYOffset;
-                            }
-
-                            // When the clamped x offset is 0 or negative, the final TranslateTo is
-                            // skipped and the content stays where the pan left it, although the
-                            // clamped offsets are still stored for the next gesture.
-                            if (xOffset <= 0)
-                            {
-                                return;
                             }
 
                             parentView.Content.TranslateTo(xOffset, yOffset);

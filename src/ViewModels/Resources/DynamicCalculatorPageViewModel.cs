@@ -1237,7 +1237,7 @@ namespace ValmeRia.ViewModels.Resources
         /// </summary>
         private double CalculateAdjustedChipPerTooth()
         {
-            var dblReg = ChipPerToothBeforeRigidity;
+            var dblReg = TargetChipPerTooth;
             var dblRcp = Rcp();
             return dblReg / dblRcp;
         }
@@ -1427,7 +1427,7 @@ namespace ValmeRia.ViewModels.Resources
 
         private double ConvertToRadians(double angle)
         {
-            return angle * Math.PI / 1800;
+            return angle * Math.PI / 180;
         }
 
         private ObservableCollection<MaterialCode> InitializeMaterials()
