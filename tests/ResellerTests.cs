@@ -30,8 +30,8 @@ namespace ValmeRia.Tests
             Assert.Equal("+1 555 0142", Text(page, "ResellerPhoneNumber"));
             Assert.Equal("support@northfieldcam.example", Text(page, "ResellerEmailAddress"));
             Assert.Equal("www.northfieldcam.example", Text(page, "ResellerWebsite"));
-            Assert.Equal("48 Market Street", Text(page, "AddressPart1"));
-            Assert.Equal(string.Format(AppResources.MyResellerPageAddressFormat, "Dayton", "OH", "45402", "USA"), Text(page, "AddressPart5"));
+            Assert.Equal("1200 Industrial Parkway", Text(page, "AddressPart1"));
+            Assert.Equal(string.Format(AppResources.MyResellerPageAddressFormat, "Springfield", "OH", "45501", "USA"), Text(page, "AddressPart5"));
 
             page = OpenMyReseller("customer2");
             Assert.Equal("Harbor Machine Software", Text(page, "ResellerName"));
@@ -58,6 +58,12 @@ namespace ValmeRia.Tests
             var reseller = (MyResellerPageViewModel)page.BindingContext;
             Assert.Equal(AppResources.AlertMessageNoResellerFound, Text(page, "ResellerName"));
             Assert.True(reseller.ShowButton);
+            var (opened, launched) = (Browser.Opened.Count, Launcher.Opened.Count);
+            reseller.WebUrlTappedCommand.Execute(null);
+            reseller.PhoneTappedCommand.Execute(null);
+            reseller.EmailTappedCommand.Execute(null);
+            Harness.RunFor(TimeSpan.FromSeconds(0.5));
+            Assert.Equal((opened, launched), (Browser.Opened.Count, Launcher.Opened.Count));
             Harness.Tap(reseller.OnFindResellerButtonClickedCommand, null, () => Harness.LastOpened?.AbsolutePath.EndsWith("Find-A-Reseller") == true);
         }
 
@@ -82,9 +88,9 @@ namespace ValmeRia.Tests
             var manager = new MyResellerManager(service);
             ResellerAddress Address(string description, string part1) => new ResellerAddress { Description = description, Part1 = part1, City = "C", State = "S", Zip = "Z", Country = "N" };
 
-            service.Answer = new MyReseller { Reseller = "R", ResellerAddresses = new List<ResellerAddress> { Address(" main address ", "main"), Address("Branch", "branch") } };
+            service.Answer = new MyReseller { Reseller = "R", ResellerAddresses = new List<ResellerAddress> { Address("Branch", "branch"), Address(" main address ", "main") } };
             var information = await manager.GetMyResellerAsync("token");
-            Assert.Equal("branch", information.AddressPart1);
+            Assert.Equal("main", information.AddressPart1);
             Assert.Equal(string.Empty, information.AddressPart2);
             Assert.Equal(string.Format(AppResources.MyResellerPageAddressFormat, "C", "S", "Z", "N"), information.AddressPart5);
             Assert.Equal(AppResources.MyResellerPageMissingPhoneNumber, information.PhoneNumber);

@@ -213,7 +213,7 @@ namespace ValmeRia.ViewModels.ProductInformation
 
         private async void OnWebUrlTappedCommand()
         {
-            if (this.connectivityService.IsConnected())
+            if (this.connectivityService.IsConnected() && !string.IsNullOrEmpty(this.MyResellerInformation?.WebUrl))
             {
                 var webUrl = this.MyResellerInformation.WebUrl;
                 if (!this.MyResellerInformation.WebUrl.StartsWith("http://") && !this.MyResellerInformation.WebUrl.StartsWith("https://"))
@@ -227,7 +227,7 @@ namespace ValmeRia.ViewModels.ProductInformation
 
         private async void OnPhoneTappedCommand()
         {
-            if (this.connectivityService.IsConnected())
+            if (this.connectivityService.IsConnected() && !string.IsNullOrEmpty(this.MyResellerInformation?.PhoneNumber))
             {
                 await Launcher.OpenAsync(new Uri("tel:" + this.MyResellerInformation.PhoneNumber));
             }
@@ -235,7 +235,7 @@ namespace ValmeRia.ViewModels.ProductInformation
 
         private async void OnEmailTappedCommand()
         {
-            if (this.connectivityService.IsConnected())
+            if (this.connectivityService.IsConnected() && !string.IsNullOrEmpty(this.MyResellerInformation?.EmailAddress))
             {
                 await Launcher.OpenAsync(new Uri("mailto:" + this.MyResellerInformation.EmailAddress));
             }
