@@ -54,12 +54,13 @@ namespace ValmeRia.Tests
 
             list.SendRemainingItemsThresholdReached();
             Phone.RunUntil(() => list.RemainingItemsThreshold == -1);
-            RunFor(TimeSpan.FromSeconds(1));
+            Harness.RunFor(TimeSpan.FromSeconds(1));
             Assert.Equal(57, model.WebData.Count);
 
             var refresh = page.FindByName<RefreshView>("VideosRefreshView");
             ((IElementController)refresh).SetValueFromRenderer(RefreshView.IsRefreshingProperty, true);
             Phone.RunUntil(() => model.WebData.Count == 50 && !refresh.IsRefreshing);
+            Assert.Equal(1, list.RemainingItemsThreshold);
 
             var opened = Browser.Opened.Count;
             list.SelectedItem = model.WebData[1];
@@ -97,23 +98,40 @@ namespace ValmeRia.Tests
         [Fact]
         public void WithTheServerStoppedVideosShowTheConnectionFailedAlert()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
             try
             {
-                Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:" + closedPort);
+                Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:" + ClosedPort());
                 var app = Harness.StartApp();
                 var alerts = Phone.Alerts.Count;
                 ShowVideos(app);
                 Phone.RunUntil(() => Phone.Alerts.Count > alerts);
-                RunFor(TimeSpan.FromSeconds(1));
+                Harness.RunFor(TimeSpan.FromSeconds(1));
 
                 Assert.Equal(alerts + 1, Phone.Alerts.Count);
                 Assert.Equal(AppResources.AlertConnectionFailedMessage, Harness.LastAlert);
                 Assert.Null(Harness.ShownModel<VideosPageViewModel>(app).WebData);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:" + server.Port);
+            }
+        }
+
+        [Fact]
+        public void ANextPageThatFailsKeepsTheListShown()
+        {
+            var (page, model) = OpenVideos(Harness.StartApp());
+
+            try
+            {
+                Environment.SetEnvironmentVariable("VALMERIA_SERVER_URL", "http://127.0.0.1:" + ClosedPort());
+                var alerts = Phone.Alerts.Count;
+                page.FindByName<CollectionView>("VideosCollectionView").SendRemainingItemsThresholdReached();
+                Phone.RunUntil(() => Phone.Alerts.Count > alerts && !model.IsRefreshing);
+                Harness.RunFor(TimeSpan.FromSeconds(1));
+
+                Assert.Equal(AppResources.AlertConnectionFailedMessage, Harness.LastAlert);
+                Assert.Equal(50, model.WebData.Count);
             }
             finally
             {
@@ -192,6 +210,15 @@ namespace ValmeRia.Tests
             Assert.Equal(("noThumbnail", (Uri)null, TimeSpan.FromMinutes(4), 0), (videos[2].VideoId, videos[2].ThumbnailSource, videos[2].Duration, videos[2].Views));
         }
 
+        private static int ClosedPort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
         private static void ShowVideos(App app)
         {
             Harness.TapMenu(app, CommonPageIds.Videos);
@@ -204,15 +231,6 @@ namespace ValmeRia.Tests
             var model = Harness.ShownModel<VideosPageViewModel>(app);
             Phone.RunUntil(() => model.WebData != null && !model.IsRefreshing);
             return ((VideosPage)Harness.Shown(app), model);
-        }
-
-        /// <summary>
-        /// Runs the main thread for a while, so that work the app should not have started shows.
-        /// </summary>
-        private static void RunFor(TimeSpan time)
-        {
-            var end = DateTime.UtcNow + time;
-            Phone.RunUntil(() => DateTime.UtcNow > end);
         }
 
         /// <summary>

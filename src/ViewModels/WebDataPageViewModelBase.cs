@@ -170,12 +170,17 @@ namespace ValmeRia.ViewModels
             {
                 this.IsRefreshing = true;
 
-                // Appends to the existing list; if WebData is still null because the first load
-                // failed, Add throws.
+                // Appends to the existing list. If WebData is still null because the first load
+                // failed, or the request for the page failed, the catch below ends the command.
                 foreach (var item in await this.GetWebDataNextPageAsync())
                 {
                     this.WebData.Add(item);
                 }
+            }
+            catch
+            {
+                // prevent unhandled exception, the user already receives an alert from another class
+                // when a web data error occurs
             }
             finally
             {

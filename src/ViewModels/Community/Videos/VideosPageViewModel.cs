@@ -53,6 +53,11 @@ namespace ValmeRia.ViewModels.Community.Videos
             {
                 this.ItemThreshold = -1;
             }
+            else
+            {
+                // A reload starts the paging again, after it stopped at the end of the list.
+                this.ItemThreshold = 1;
+            }
 
             return results;
         }
