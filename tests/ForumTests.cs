@@ -98,7 +98,7 @@ namespace ValmeRia.Tests
             Harness.Tap(forums.ItemTappedCommand, forums.Menu[2], () => Harness.Shown(app) is ForumTopicsPage);
             var empty = Harness.ShownModel<ForumTopicsPageViewModel>(app);
             Assert.True(empty.ShowNoResultsMessage);
-            Assert.Equal(string.Format(AppResources.ForumNoPostsInThisForum, empty.Title), empty.NoResultsMessage);
+            Assert.Equal(string.Format(AppResources.ForumNoPostsInThisForum, forums.Menu[2].DisplayText), empty.NoResultsMessage);
             ((NavigationPage)Harness.MainPage(app).Detail).PopAsync();
             Phone.RunUntil(() => Harness.Shown(app) is ForumCategoriesPage);
 

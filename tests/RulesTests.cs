@@ -71,7 +71,7 @@ namespace ValmeRia.Tests
 
             Assert.Equal("<b>bold</b> <i>it</i> <u>u</u>", convertor.BBCodeToHTML("[b]bold[/b] [i]it[/i] [u]u[/u]"));
             Assert.Equal("<blockquote>q</blockquote><hr/>", convertor.BBCodeToHTML("[quote]q[/quote][hr]"));
-            Assert.Equal("<img src=\"a.png\"/>", convertor.BBCodeToHTML("[img]\"a.png\"[/img]"));
+            Assert.Equal("<img src=\"https://cdn.example/a.png\"/>", convertor.BBCodeToHTML("[img]https://cdn.example/a.png[/img]"));
             Assert.Null(convertor.BBCodeToHTML(null));
             Assert.Equal(string.Empty, convertor.BBCodeToHTML(string.Empty));
         }

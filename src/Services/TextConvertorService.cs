@@ -41,8 +41,8 @@ namespace ValmeRia.Services
                 result = result.Replace(@"[/url]", @"</url>");
                 result = result.Replace(@"[list]", @"<list>");
                 result = result.Replace(@"[/list]", @"</list>");
-                result = result.Replace(@"[img]", @"<img src=");
-                result = result.Replace(@"[/img]", @"/>");
+                result = result.Replace(@"[img]", @"<img src=""");
+                result = result.Replace(@"[/img]", @"""/>");
                 result = result.Replace("[code language=\"c#\"]", "<code language=\"c#\">");
                 result = result.Replace(@"[code]", @"<code>");
                 result = result.Replace(@"[/code]", @"</code>");

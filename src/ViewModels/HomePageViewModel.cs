@@ -470,7 +470,10 @@ namespace ValmeRia.ViewModels
                 else
                 {
                     var result = await navigationService.NavigateAsync(navigationPath, parameters);
-                    _ = result.Success;
+                    if (!result.Success)
+                    {
+                        await dialogService.DisplayAlertAsync(AppResources.AlertTitleLogin, result.Exception?.Message, AppResources.AlertOkButtonText);
+                    }
                 }
             }
             catch (Exception ex)

@@ -254,7 +254,7 @@ namespace ValmeRia.ViewModels.Community.Forum
                 {
                     // A null result is treated as an empty forum: the message is shown and paging
                     // stops.
-                    NoResultsMessage = string.Format(AppResources.ForumNoPostsInThisForum, Title);
+                    NoResultsMessage = string.Format(AppResources.ForumNoPostsInThisForum, category.DisplayText);
                     ShowNoResultsMessage = true;
                     NoResultsMessageHeightRequest = 20;
                     ItemThreshold = -1;
