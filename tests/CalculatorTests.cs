@@ -173,18 +173,19 @@ namespace ValmeRia.Tests
             page.Layout(new Rectangle(0, 0, 411, 683));
             var pinch = (IPinchGestureController)zoom.GestureRecognizers.OfType<PinchGestureRecognizer>().Single();
             var pan = (IPanGestureController)zoom.GestureRecognizers.OfType<PanGestureRecognizer>().Single();
+            void Settle() => Phone.RunUntil(() => !zoom.AnimationIsRunning("ScaleTo") && !chart.AnimationIsRunning("TranslateTo"));
             pinch.SendPinchStarted(zoom, new Point(0.5, 0.5));
             pinch.SendPinch(zoom, 1.5, new Point(0.5, 0.5));
-            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Settle();
             pinch.SendPinchEnded(zoom);
-            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Settle();
             Assert.Equal((1.5, 1.0), (chart.Scale, zoom.Scale));
 
             pan.SendPanStarted(zoom, 1);
             pan.SendPan(zoom, 1000, 0, 1);
-            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Settle();
             pan.SendPanCompleted(zoom, 1);
-            Harness.RunFor(TimeSpan.FromMilliseconds(500));
+            Settle();
             Assert.Equal(0, chart.TranslationX);
         }
 
