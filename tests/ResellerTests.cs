@@ -12,7 +12,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 using static ValmeRia.PageIds;
-using MyReseller = ValmeRia.Models.iCentral.MyReseller.DataTransferstrings.MyReseller;
+using MyReseller = ValmeRia.Models.iCentral.MyReseller.DataTransferObjects.MyReseller;
 
 namespace ValmeRia.Tests
 {

@@ -1,9 +1,8 @@
 using ValmeRia.Localization.Resx;
 using ValmeRia.Models.iCentral.MyReseller;
 using ValmeRia.Models.iCentral.MyReseller.DataTransferObjects;
-using ValmeRia.Models.iCentral.MyReseller.DataTransferstrings;
 using ValmeRia.Models.iCentral.oAuth;
-using DataTransfer = ValmeRia.Models.iCentral.MyReseller.DataTransferstrings;
+using DataTransfer = ValmeRia.Models.iCentral.MyReseller.DataTransferObjects;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

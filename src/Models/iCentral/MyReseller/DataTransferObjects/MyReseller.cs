@@ -1,8 +1,7 @@
-using ValmeRia.Models.iCentral.MyReseller.DataTransferObjects;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace ValmeRia.Models.iCentral.MyReseller.DataTransferstrings
+namespace ValmeRia.Models.iCentral.MyReseller.DataTransferObjects
 {
     /// <summary>
     /// Contact record returned for the signed-in user, holding both the user's own details and the
