@@ -94,7 +94,7 @@ namespace ValmeRia
             containerRegistry.RegisterSingleton<IDorririaAuthentication, DorririaAuthentication>();
             containerRegistry.Register<IConnectivityService, ConnectivityService>();
             containerRegistry.Register<ICrossSettingsManager, CrossSettingsManager>();
-            containerRegistry.Register<IResourceService, ResourcerService>();
+            containerRegistry.Register<IResourceService, ResourceService>();
             containerRegistry.Register<ITextConvertorService, TextConvertorService>();
             containerRegistry.Register<IFileStorageService, FileStorageService>();
             containerRegistry.Register<IAppSecretService, AppSecretService>();

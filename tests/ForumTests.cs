@@ -135,7 +135,7 @@ namespace ValmeRia.Tests
         public async Task ManagerMapsLinksIconsAndEmptyOrFailedPages()
         {
             var service = new FakeForumService();
-            var manager = new ForumManager(service, new ResourcerService(), new ICentralLinkFactory(), new TextConvertorService());
+            var manager = new ForumManager(service, new ResourceService(), new ICentralLinkFactory(), new TextConvertorService());
             Link Link(string rel, string href) => new Link { Rel = rel, Href = href };
 
             service.Answer = new List<ForumCategories> { new ForumCategories { Name = "Lathe", IconName = "forumlathe", Links = new List<Link> { Link("Topics", "/t"), Link("Forums", "/f") } } };

@@ -79,7 +79,7 @@ namespace ValmeRia.Tests
         [Fact]
         public void ImageNamesResolveToFiles()
         {
-            var resources = new ResourcerService();
+            var resources = new ResourceService();
 
             Assert.Equal("logo.png", resources.ResolveImage("logo"));
             Assert.Equal("photo.jpg", resources.ResolveImage("photo.jpg"));

@@ -1,6 +1,6 @@
 namespace ValmeRia.Services
 {
-    public class ResourcerService : IResourceService
+    public class ResourceService : IResourceService
     {
         /// <summary>
         /// Null or empty gives an empty string; a name without a .png or .jpg ending gets ".png",
