@@ -53,43 +53,43 @@ namespace ValmeRia.Services
             // falls back to the default icon.
             switch (name.ToLower())
             {
-                case "art":
+                case ConstStrings.Products.Art:
                     return "Art.png";
-                case "design":
+                case ConstStrings.Products.Design:
                     return "Design.png";
-                case "mill":
+                case ConstStrings.Products.Mill:
                     return "iconmilling.png";
-                case "lathe":
+                case ConstStrings.Products.Lathe:
                     return "iconturning.png";
-                case "mill-turn":
+                case ConstStrings.Products.MillTurn:
                     return "iconmillturn.png";
-                case "wire":
+                case ConstStrings.Products.Wire:
                     return "iconwire.png";
-                case "router":
+                case ConstStrings.Products.Router:
                     return "iconrouter.png";
-                case "dorriria swiss":
+                case ConstStrings.Products.Swiss:
                     return "SwissIcon.png";
-                case "dorriria for solidworks":
+                case ConstStrings.Products.DorririaForSolidWorks:
                     return "MCfSW.png";
-                case "prodrill":
+                case ConstStrings.Products.ProDrill:
                     return "ProDrill.png";
-                case "multiaxis":
+                case ConstStrings.Products.MultiAxis:
                     return "multiaxis_icon.png";
-                case "port expert":
+                case ConstStrings.Products.PortExpert:
                     return "Portexpert.png";
-                case "coroplus":
+                case ConstStrings.Products.CoroPlus:
                     return "custom.png";
-                case "renishaw probing":
+                case ConstStrings.Products.RenishawProbing:
                     return "ProductivityPlus.png";
-                case "software licensing":
+                case ConstStrings.Products.SoftwareLicensing:
                     return "installation.png";
-                case "3rd party application development":
+                case ConstStrings.Products.Sdk:
                     return "SDKicon.png";
-                case "post processor development":
+                case ConstStrings.Products.PostDevelopment:
                     return "postprocessorsolutions.png";
-                case "educational forum":
+                case ConstStrings.Forums.ForumEdu:
                     return "iconeducational.png";
-                case "customer forum":
+                case ConstStrings.Forums.ForumCustomer:
                     return "maintenancecustomer.png";
                 default:
                     return "icondorriria.png";

@@ -60,7 +60,7 @@ namespace ValmeRia.Services.iCentral.MyReseller
 
             if (dto.ResellerAddresses?.Any() ?? false)
             {
-                var address = dto.ResellerAddresses?.FirstOrDefault(a => (a != null) && (string.Compare(a.Description?.Trim(), "Main Address", StringComparison.OrdinalIgnoreCase) == 0)) ?? dto.ResellerAddresses?.FirstOrDefault(a => a != null);
+                var address = dto.ResellerAddresses?.FirstOrDefault(a => (a != null) && (string.Compare(a.Description?.Trim(), ConstStrings.MyResellerStrings.MainAddress, StringComparison.OrdinalIgnoreCase) == 0)) ?? dto.ResellerAddresses?.FirstOrDefault(a => a != null);
 
                 if (!(address is null))
                 {
