@@ -102,8 +102,8 @@ namespace ValmeRia.Gestures
 
                             // A zero content width or height makes the values above NaN or
                             // infinite; such updates are dropped instead of applied.
-                            if (double.IsNaN(actualTargetXContent) || double.IsPositiveInfinity(actualTargetXContent) || double.IsNegativeInfinity(actualTargetXContent) || double.IsInfinity(actualTargetXContent))  return;
-                            if (double.IsNaN(actualTargetYContent) || double.IsPositiveInfinity(actualTargetYContent) || double.IsNegativeInfinity(actualTargetYContent) || double.IsInfinity(actualTargetYContent))  return;
+                            if (double.IsNaN(actualTargetXContent) || double.IsInfinity(actualTargetXContent))  return;
+                            if (double.IsNaN(actualTargetYContent) || double.IsInfinity(actualTargetYContent))  return;
 
                             parentView.Content.TranslateTo(actualTargetXContent, actualTargetYContent, 0, Easing.Linear);
                             parentView.Content.Scale = currentScale;
@@ -148,12 +148,12 @@ namespace ValmeRia.Gestures
 
                             // A NaN or infinite result reverts to the translation read when the
                             // gesture ended.
-                            if (double.IsNaN(xOffset) || double.IsPositiveInfinity(xOffset) || double.IsNegativeInfinity(xOffset) || double.IsInfinity(xOffset))
+                            if (double.IsNaN(xOffset) || double.IsInfinity(xOffset))
                             {
                                 xOffset = previousXOffset;
                             }
 
-                            if (double.IsNaN(yOffset) || double.IsPositiveInfinity(yOffset) || double.IsNegativeInfinity(yOffset) || double.IsInfinity(yOffset))
+                            if (double.IsNaN(yOffset) || double.IsInfinity(yOffset))
                             {
                                 yOffset = previousYOffset;
                             }
@@ -182,7 +182,7 @@ namespace ValmeRia.Gestures
             try
             {
                 // Panning does nothing at minimum zoom, so unzoomed content cannot be dragged.
-                if (Math.Abs(currentScale - 1) < double.Epsilon)
+                if (Math.Abs(currentScale - MinScale) < double.Epsilon)
                 {
                     return;
                 }
@@ -211,8 +211,8 @@ namespace ValmeRia.Gestures
                                 return;
                             }
 
-                            if (double.IsNaN(targetTransX) || double.IsPositiveInfinity(targetTransX) || double.IsNegativeInfinity(targetTransX) || double.IsInfinity(targetTransX))  return;
-                            if (double.IsNaN(targetTransY) || double.IsPositiveInfinity(targetTransY) || double.IsNegativeInfinity(targetTransY) || double.IsInfinity(targetTransY))  return;
+                            if (double.IsNaN(targetTransX) || double.IsInfinity(targetTransX))  return;
+                            if (double.IsNaN(targetTransY) || double.IsInfinity(targetTransY))  return;
 
                             parentView.Content.TranslateTo(targetTransX, targetTransY);
 
@@ -249,12 +249,12 @@ namespace ValmeRia.Gestures
                                 yOffset = Math.Max(Math.Min((originalHeight - App.ScreenHeight) / 2, yOffset), -Math.Abs(originalHeight * currentScale - App.ScreenHeight - (originalHeight - App.ScreenHeight) / 2));
                             }
 
-                            if (double.IsNaN(xOffset) || double.IsPositiveInfinity(xOffset) || double.IsNegativeInfinity(xOffset) || double.IsInfinity(xOffset))
+                            if (double.IsNaN(xOffset) || double.IsInfinity(xOffset))
                             {
                                 xOffset = previousXOffset;
                             }
 
-                            if (double.IsNaN(yOffset) || double.IsPositiveInfinity(yOffset) || double.IsNegativeInfinity(yOffset) || double.IsInfinity(yOffset))
+                            if (double.IsNaN(yOffset) || double.IsInfinity(yOffset))
                             {
                                 yOffset = previousYOffset;
                             }
@@ -282,13 +282,13 @@ namespace ValmeRia.Gestures
         /// </summary>
         void OnTapped(object sender, EventArgs e)
         {
-            if(currentScale > 1)
+            if(currentScale > MinScale)
             {
                 this.ScaleTo(MinScale, 250, Easing.CubicInOut);
                 Content.TranslateTo(0, 0, 250, Easing.CubicInOut);
                 // The content scale is set at once, not animated, and currentScale is read back so
                 // later pans see the unzoomed state.
-                Content.Scale = 1;
+                Content.Scale = MinScale;
                 currentScale = Content.Scale;
             }
             else
