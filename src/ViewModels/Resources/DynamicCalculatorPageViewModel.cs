@@ -29,7 +29,7 @@ namespace ValmeRia.ViewModels.Resources
         /// Inches per millimetre. Dividing in/min by it gives mm/min, for example 10 in/min /
         /// 0.03937008 = 254 mm/min.
         /// </summary>
-        private const double InchesPerMinuteToMetersPerMinute = 0.03937008;
+        private const double InchesPerMillimeter = 0.03937008;
         /// <summary>
         /// Kilowatts per horsepower.
         /// </summary>
@@ -93,9 +93,9 @@ namespace ValmeRia.ViewModels.Resources
         private double requiredSpindleHp;
 
         private string requiredSpindleTorqueLabel;
-        private string ipm;
-        private string tcpt;
-        private string acpt;
+        private string inchesMillimetersPerMinuteLabel;
+        private string targetChipPerToothLabel;
+        private string adjustedChipPerToothLabel;
         private string depthOfCutLabel;
         private string widthOfCutLabel;
         private double requiredSpindleTorque;
@@ -213,20 +213,20 @@ namespace ValmeRia.ViewModels.Resources
 
         public string InchesMillimetersPerMinuteLabel
         {
-            get => ipm;
-            set => SetProperty(ref ipm, value);
+            get => inchesMillimetersPerMinuteLabel;
+            set => SetProperty(ref inchesMillimetersPerMinuteLabel, value);
         }
 
         public string TargetChipPerToothLabel
         {
-            get => tcpt;
-            set => SetProperty(ref tcpt, value);
+            get => targetChipPerToothLabel;
+            set => SetProperty(ref targetChipPerToothLabel, value);
         }
 
         public string AdjustedChipPerToothLabel
         {
-            get => acpt;
-            set => SetProperty(ref acpt, value);
+            get => adjustedChipPerToothLabel;
+            set => SetProperty(ref adjustedChipPerToothLabel, value);
         }
 
         public string DepthOfCutLabel
@@ -871,22 +871,22 @@ namespace ValmeRia.ViewModels.Resources
             allowFireOfOnPropertyChanged = true;
             if (!loading)
             {
-                var hldDiaWorking = IsMetric ? toolDiameterResult * EnglishToMetricConversion : toolDiameterResult / EnglishToMetricConversion;
+                var toolDiameterTemp = IsMetric ? toolDiameterResult * EnglishToMetricConversion : toolDiameterResult / EnglishToMetricConversion;
                 // Rounds through a format and parse round trip, to three decimals for millimetres
                 // and four for inches, so the fields do not show conversion noise. For example,
                 // 0.5 in becomes 12.700 mm. Each assignment also updates the inch value and
                 // recalculates once per field.
-                var dblHalf = hldDiaWorking.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
-                ToolDiameterResult = double.Parse(dblHalf);
-                var hldStkWorking = IsMetric ? stickOutResult * EnglishToMetricConversion : stickOutResult / EnglishToMetricConversion;
-                var sngHalf = hldStkWorking.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
-                StickOutResult = double.Parse(sngHalf);
-                var hldMhcWorking = IsMetric ? minHolderClearanceResult * EnglishToMetricConversion : minHolderClearanceResult / EnglishToMetricConversion;
-                var dblMhcHalf = hldMhcWorking.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
-                MinHolderClearanceResult = double.Parse(dblMhcHalf);
-                var hldFliWorking = IsMetric ? fluteLengthResult * EnglishToMetricConversion : fluteLengthResult / EnglishToMetricConversion;
-                var sngFliHalf = hldFliWorking.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
-                FluteLengthResult = double.Parse(sngFliHalf);
+                var toolDiameterString = toolDiameterTemp.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
+                ToolDiameterResult = double.Parse(toolDiameterString);
+                var stickOutTemp = IsMetric ? stickOutResult * EnglishToMetricConversion : stickOutResult / EnglishToMetricConversion;
+                var stickOutString = stickOutTemp.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
+                StickOutResult = double.Parse(stickOutString);
+                var minHolderClearanceTemp = IsMetric ? minHolderClearanceResult * EnglishToMetricConversion : minHolderClearanceResult / EnglishToMetricConversion;
+                var minHolderClearanceString = minHolderClearanceTemp.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
+                MinHolderClearanceResult = double.Parse(minHolderClearanceString);
+                var fluteLengthTemp = IsMetric ? fluteLengthResult * EnglishToMetricConversion : fluteLengthResult / EnglishToMetricConversion;
+                var fluteLengthString = fluteLengthTemp.ToString(IsMetric ? FormatThreeDecimalPlaces : FormatFourDecimalPlaces);
+                FluteLengthResult = double.Parse(fluteLengthString);
             }
 
             allowFireOfOnPropertyChanged = false;
@@ -935,7 +935,7 @@ namespace ValmeRia.ViewModels.Resources
                 CutDepthToDiameterRatioResult = CutDepthToDiameterRatio;
                 TargetChipPerToothResult = TargetChipPerTooth * EnglishToMetricConversion;
                 AdjustedChipPerToothResult = AdjustedChipPerTooth * EnglishToMetricConversion;
-                InchesPerMinuteResult = InchesPerMinute / InchesPerMinuteToMetersPerMinute;
+                InchesPerMinuteResult = InchesPerMinute / InchesPerMillimeter;
                 RevolutionsPerMinuteResult = RevolutionsPerMinute;
                 WidthOfCutPercentageResult = WidthOfCutPercentage;
                 // Converts in³/min to cm³/min: 25.4³ / 1000 ≈ 16.387, so 1 in³/min shows as about
@@ -1195,7 +1195,7 @@ namespace ValmeRia.ViewModels.Resources
         {
             var dblSpindleSpeed = MaxRpm;
             var dblDiameter = ToolDiameter;
-            return dblSpindleSpeed * dblDiameter * .2617993877991494;
+            return dblSpindleSpeed * dblDiameter * (Math.PI / 12);
         }
 
         /// <summary>
@@ -1214,12 +1214,10 @@ namespace ValmeRia.ViewModels.Resources
         /// </summary>
         private double CalculateTargetChipPerTooth()
         {
-            var intMat = SelectedMaterial.Iso;
             double dblRpt;
             var dblOrpt = CalculateChipPerToothBeforeCutDepthToDiameterFactor();
             var dblCd = CalculateCutDepthToDiameterFactor();
-            var intDie = 7;
-            if (Math.Abs(intMat - intDie) < double.Epsilon)
+            if (SelectedMaterial.Iso == 7)
             {
                 dblRpt = (dblOrpt + dblOrpt * dblCd) / 2;
             }

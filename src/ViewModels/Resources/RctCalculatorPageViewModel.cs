@@ -452,7 +452,7 @@ namespace ValmeRia.ViewModels.Resources
             // Rounding through text to 3 decimals for mm and 4 for inches keeps long fractions out
             // of the input fields; repeated switches can therefore drift slightly.
             var toolDiameterString = toolDiameterTemp.ToString(IsMetric ? "N3" : "N4");
-            // N formats insert group separators (400 ft/min becomes 1,312.336 ft/min), and
+            // N formats insert group separators (400 m/min becomes 1,312.336 ft/min), and
             // double.Parse uses the current culture, so formatting and parsing must keep the same
             // culture.
             ToolDiameter = double.Parse(toolDiameterString);
