@@ -49,7 +49,7 @@ namespace ValmeRia.Services.Videos
                 {
                     var vm = new VideoViewModel();
 
-                    if (!(video.Snippet is null))
+                    if (video.Snippet is not null)
                     {
                         vm.VideoId = video.Id;
 
@@ -65,7 +65,7 @@ namespace ValmeRia.Services.Videos
 
                         vm.Title = video.Snippet.Title;
 
-                        if (!(video.Snippet.Thumbnails?.Medium is null))
+                        if (video.Snippet.Thumbnails?.Medium is not null)
                             vm.ThumbnailSource = new Uri(video.Snippet.Thumbnails.Medium.Url);
                     }
 
@@ -108,9 +108,7 @@ namespace ValmeRia.Services.Videos
 
                 var videoData = await this.youtubeService.GetVideoDataAsync(this.currentResults);
 
-                var data = this.GetVideoData(videoData);
-
-                return (data);
+                return (this.GetVideoData(videoData));
             }
             catch (Exception ex)
             {
@@ -145,9 +143,7 @@ namespace ValmeRia.Services.Videos
 
                 var videoData = await this.youtubeService.GetVideoDataAsync(this.currentResults);
 
-                var data = this.GetVideoData(videoData);
-
-                return (data);
+                return (this.GetVideoData(videoData));
             }
             catch (Exception ex)
             {

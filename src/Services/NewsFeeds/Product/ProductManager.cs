@@ -33,9 +33,7 @@ namespace ValmeRia.Services.NewsFeeds.Product
         /// <seealso cref="ValmeRia.Services.NewsFeeds.Product.IProductManager.DownloadLatestEnhancementsAsync"/>
         public async Task<string> DownloadLatestEnhancementsAsync()
         {
-            var result = await this.productService.DownloadLatestEnhancementsAsync(@"https://cdn.vendor.example/content/whatsnew/whatsnew.html");
-
-            return (result);
+            return (await this.productService.DownloadLatestEnhancementsAsync(@"https://cdn.vendor.example/content/whatsnew/whatsnew.html"));
         }
         #endregion
     }

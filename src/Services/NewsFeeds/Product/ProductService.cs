@@ -42,9 +42,7 @@ namespace ValmeRia.Services.NewsFeeds.Product
         /// <returns>The <see cref="string" /> response.</returns>
         public async Task<string> DownloadLatestEnhancementsAsync(string link)
         {
-            var result = await this.DownloadStringAsync(link);
-
-            return (result);
+            return (await this.DownloadStringAsync(link));
         }
         #endregion
     }

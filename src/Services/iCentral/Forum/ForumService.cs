@@ -27,8 +27,7 @@ namespace ValmeRia.Services.iCentral.Forum
             // A new client per call, built with the caller's token, so each request carries the
             // current token.
             var apiClient = new ForumApiClient(token, new DorririaApiAddressProvider());
-            var value = await apiClient.GetAsync(uri).ConfigureAwait(false);
-            return value;
+            return await apiClient.GetAsync(uri).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -83,11 +82,11 @@ namespace ValmeRia.Services.iCentral.Forum
                 // Other WebException statuses keep the unknown-connection-error text.
                 switch (e.Status)
                 {
-                    case (WebExceptionStatus.ConnectFailure):
+                    case WebExceptionStatus.ConnectFailure:
                         alert = AppResources.AlertConnectionFailedMessage;
                         break;
 
-                    case (WebExceptionStatus.RequestCanceled):
+                    case WebExceptionStatus.RequestCanceled:
                         alert = AppResources.AlertRequestCancelledMessage;
                         break;
                 }

@@ -62,7 +62,7 @@ namespace ValmeRia.Services.iCentral.MyReseller
             {
                 var address = dto.ResellerAddresses?.FirstOrDefault(a => (a != null) && (string.Compare(a.Description?.Trim(), ConstStrings.MyResellerStrings.MainAddress, StringComparison.OrdinalIgnoreCase) == 0)) ?? dto.ResellerAddresses?.FirstOrDefault(a => a != null);
 
-                if (!(address is null))
+                if (address is not null)
                 {
                     result.AddressPart1 = string.IsNullOrWhiteSpace(address.Part1) ? AppResources.MyResellerPageMissingAddress : address.Part1;
                     result.AddressPart2 = string.IsNullOrWhiteSpace(address.Part2) ? string.Empty : address.Part2;
@@ -84,11 +84,9 @@ namespace ValmeRia.Services.iCentral.MyReseller
         /// <seealso cref="ValmeRia.Services.iCentral.MyReseller.IMyResellerManager.GetMyResellerAsync"/>
         public async Task<MyResellerInformation> GetMyResellerAsync(string token)
         {
-            var uri = new Uri($"api/dorriria/user-info", UriKind.Relative);
+            var uri = new Uri("api/dorriria/user-info", UriKind.Relative);
 
-            var result = await this.GetResellerAsync(token, uri);
-
-            return (result);
+            return (await this.GetResellerAsync(token, uri));
         }
         #endregion
     }
