@@ -83,7 +83,7 @@ namespace ValmeRia.ViewModels
             OnSelectedMenu = new DelegateCommand<HamburgerMenuItem>(CarouselItemSelectedAsync);
 
             Title = AppResources.MenuHome;
-            Header = (ImageSource)resolverService.ResolveImage("icondorriria.png");
+            Header = resolverService.ResolveImage("icondorriria.png");
         }
 
         public ICommand OnSelectedGesture { get; }

@@ -160,8 +160,7 @@ namespace ValmeRia.ViewModels
             }
             catch (Exception ex)
             {
-                var exMethod = ex.Message;
-                await pageDialogService.DisplayAlertAsync(AppResources.AlertTitleLogin, $"{AppResources.AlertExceptionError} : {exMethod}", AppResources.AlertOkButtonText);
+                await pageDialogService.DisplayAlertAsync(AppResources.AlertTitleLogin, $"{AppResources.AlertExceptionError} : {ex.Message}", AppResources.AlertOkButtonText);
                 // Clears token state after any exception so a half-finished login is never treated
                 // as a valid session later.
                 dorririaAuthentication.ClearTokenInfo();

@@ -199,13 +199,13 @@ namespace ValmeRia.ViewModels
             var homeMenu = new ListViewGrouping<HamburgerMenuItem>(null, "H");
             homeMenu.AddRange(this.menuHome);
 
-            var communityMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelCommunity, "C") { };
+            var communityMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelCommunity, "C");
             communityMenu.AddRange(this.menuCommunity);
 
-            var resourcesMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelResources, "R") { };
+            var resourcesMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelResources, "R");
             resourcesMenu.AddRange(this.menuResources);
 
-            var productInformationMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelProductInformation, "P") { };
+            var productInformationMenu = new ListViewGrouping<HamburgerMenuItem>(AppResources.LabelProductInformation, "P");
             productInformationMenu.AddRange(this.menuProductInformation);
 
             // The order here is the order the groups appear in the menu.

@@ -222,13 +222,13 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
             {
                 IsRefreshing = true;
 
-                var gcc = await knowledgeManager.GetArticlesAsync(accessToken, nextPage);
+                var nextArticles = await knowledgeManager.GetArticlesAsync(accessToken, nextPage);
 
-                if (gcc != null)
+                if (nextArticles != null)
                 {
-                    if (gcc.Articles.Any())
+                    if (nextArticles.Articles.Any())
                     {
-                        foreach (var article in gcc.Articles)
+                        foreach (var article in nextArticles.Articles)
                         {
                             Articles.Add(article);
                         }
@@ -238,7 +238,7 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
                     // Updated even when the page is empty, so paging stops once the server returns
                     // no next URI.
-                    nextPage = gcc.NextPageUri;
+                    nextPage = nextArticles.NextPageUri;
                 }
                 else
                     ItemThreshold = -1;

@@ -65,7 +65,7 @@ namespace ValmeRia.ViewModels.ProductInformation.Products
             try
             {
                 this.tapped = true;
-                Analytics.TrackEvent("Add-Ons Page " + this.SelectedMenu.DisplayText + " clicked", null);
+                Analytics.TrackEvent("Add-Ons Page " + this.SelectedMenu.DisplayText + " clicked");
                 var id = this.SelectedMenu.PageId;
                 // Clearing the selection lets the same item be tapped again later. The id is
                 // copied first because it is needed after the clear.

@@ -65,7 +65,7 @@ namespace ValmeRia.ViewModels.ProductInformation.Products
             try
             {
                 this.tapped = true;
-                Analytics.TrackEvent("Product " + this.SelectedMenu.DisplayText + " clicked", null);
+                Analytics.TrackEvent("Product " + this.SelectedMenu.DisplayText + " clicked");
                 var id = this.SelectedMenu.PageId;
                 // The id is copied before the selection is cleared, so the same item can be tapped
                 // again.
