@@ -11,7 +11,7 @@ namespace ValmeRia.Models.iCentral.Forums
     {
         public ForumPostSource Source { get; set; }
         public string TopicUri { get; set; }
-        public int PostsId { get; set; }
+        public int PostId { get; set; }
         public int TopicId { get; set; }
         public string PostedBy { get; set; }
         public DateTime PostedOn { get; set; }

@@ -7,7 +7,7 @@ namespace ValmeRia.Models.iCentral.Forums
     /// </summary>
     public class ForumTopicItem : MenuItemBase
     {
-        public int PostsId { get; set; }
+        public int TopicId { get; set; }
         public int ForumId { get; set; }
         public string Name { get; set; }
         public int Replies { get; set; }

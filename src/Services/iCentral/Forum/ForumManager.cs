@@ -9,8 +9,6 @@ using ValmeRia.Factories;
 using ValmeRia.Models.iCentral.Forums;
 using ValmeRia.Models.iCentral.Forums.DataTransferObjects;
 using Xamarin.Forms;
-using ForumPosts = ValmeRia.Models.iCentral.Forums.DataTransferObjects.ForumPosts;
-using ForumPostSource = ValmeRia.Enums.ForumPostSource;
 
 namespace ValmeRia.Services.iCentral.Forum
 {
@@ -43,13 +41,13 @@ namespace ValmeRia.Services.iCentral.Forum
         /// Returns null when the request failed or the response has no Results; an empty Results
         /// list still gives an empty ForumPost.
         /// </summary>
-        private async Task<Models.iCentral.Forums.ForumPost> GetThePosts(string token, Uri uri)
+        private async Task<ForumPost> GetThePosts(string token, Uri uri)
         {
             var item = await forumService.GetAsync<ForumPosts>(token, uri);
 
             if (item?.Results != null)
             {
-                var forumPosts = new Models.iCentral.Forums.ForumPost
+                var forumPosts = new ForumPost
                 {
                     Total = item.Total,
                     NextPage = linkFactory.GetHref(LinkType.Next, item.Links),
@@ -59,23 +57,23 @@ namespace ValmeRia.Services.iCentral.Forum
 
                 if (item.Results.Any())
                 {
-                    foreach (var posts in item.Results)
+                    foreach (var result in item.Results)
                     {
                         var post = new ForumPostItem
                         {
-                            PostsId = posts.Id,
-                            TopicId = posts.TopicId,
-                            TopicUri = linkFactory.GetHref(LinkType.Topic, posts.Links),
-                            PostedBy = posts.PostedBy,
-                            PostedOn = posts.PostedOn,
-                            Rating = posts.Rating,
-                            IconSource = resourceService.ResolveForumUserAvatar(posts.IconName),
+                            PostId = result.Id,
+                            TopicId = result.TopicId,
+                            TopicUri = linkFactory.GetHref(LinkType.Topic, result.Links),
+                            PostedBy = result.PostedBy,
+                            PostedOn = result.PostedOn,
+                            Rating = result.Rating,
+                            IconSource = resourceService.ResolveForumUserAvatar(result.IconName),
                             Source = source,
                         };
 
-                        // posts.Text is trimmed before BBCode conversion, so a post with null Text
+                        // result.Text is trimmed before BBCode conversion, so a post with null Text
                         // throws here.
-                        post.Text = textConvertorService.BBCodeToHTML(posts.Text.Trim());
+                        post.Text = textConvertorService.BBCodeToHTML(result.Text.Trim());
                         forumPosts.Posts.Add(post);
                     }
                 }
@@ -163,22 +161,22 @@ namespace ValmeRia.Services.iCentral.Forum
                     Topics = new System.Collections.ObjectModel.ObservableCollection<ForumTopicItem>()
                 };
 
-                foreach (var topics in item.Results)
+                foreach (var result in item.Results)
                 {
                     var topic = new ForumTopicItem
                     {
-                        PostsId = topics.Id,
-                        ForumId = topics.ForumId,
-                        ForumUri = linkFactory.GetHref(LinkType.Forum, topics.Links),
-                        PostsUri = linkFactory.GetHref(LinkType.Posts, topics.Links),
-                        Name = topics.Name,
-                        PostedBy = topics.PostedBy,
-                        PostedOn = topics.PostedOn,
-                        Rating = topics.Rating,
-                        Replies = topics.Replies,
-                        Views = topics.Views,
-                        DisplayText = topics.Name,
-                        IconSource = resourceService.ResolveImage(topics.IconName)
+                        TopicId = result.Id,
+                        ForumId = result.ForumId,
+                        ForumUri = linkFactory.GetHref(LinkType.Forum, result.Links),
+                        PostsUri = linkFactory.GetHref(LinkType.Posts, result.Links),
+                        Name = result.Name,
+                        PostedBy = result.PostedBy,
+                        PostedOn = result.PostedOn,
+                        Rating = result.Rating,
+                        Replies = result.Replies,
+                        Views = result.Views,
+                        DisplayText = result.Name,
+                        IconSource = resourceService.ResolveImage(result.IconName)
                     };
                     forumTopic.Topics.Add(topic);
                 }
@@ -198,7 +196,7 @@ namespace ValmeRia.Services.iCentral.Forum
         {
             var uri = new Uri("/api/forum/categories", UriKind.Relative);
             var response = await forumService.GetAsync<ICollection<ForumCategories>>(token, uri);
-            var forumCategory = response?.Select(category => new ForumCategory
+            var categories = response?.Select(category => new ForumCategory
             {
                 DisplayText = category.Name,
                 Id = category.Id,
@@ -208,7 +206,7 @@ namespace ValmeRia.Services.iCentral.Forum
                 IconSource = resourceService.ResolveImage(category.IconName)
             });
 
-            return forumCategory?.ToList();
+            return categories?.ToList();
         }
 
         public async Task<List<ForumCategory>> GetCustomerCategoriesAsync(string token, string href)
@@ -216,7 +214,7 @@ namespace ValmeRia.Services.iCentral.Forum
             var uri = new Uri(href, UriKind.Relative);
             var response = await forumService.GetAsync<ICollection<ForumCategories>>(token, uri);
 
-            var forumCategory = response?.Select(category => new ForumCategory
+            var categories = response?.Select(category => new ForumCategory
             {
                 DisplayText = category.Name,
                 Id = category.Id,
@@ -225,7 +223,7 @@ namespace ValmeRia.Services.iCentral.Forum
                 ForumsUri = linkFactory.GetHref(LinkType.Forum, category.Links),
                 IconSource = href.Equals("/api/forum/categories/4/forums") ? resourceService.ResolveImageByName(category.Name) : resourceService.ResolveImage(category.IconName)
             });
-            return forumCategory?.ToList();
+            return categories?.ToList();
         }
 
         //IForumManager Members
@@ -243,14 +241,14 @@ namespace ValmeRia.Services.iCentral.Forum
         }
 
         //IForumManager Members
-        public async Task<Models.iCentral.Forums.ForumPost> GetPostsAsync(string token, string href)
+        public async Task<ForumPost> GetPostsAsync(string token, string href)
         {
             var uri = new Uri(href, UriKind.Relative);
             return await GetThePosts(token, uri);
         }
 
         //IForumManager Members
-        public async Task<Models.iCentral.Forums.ForumPost> GetNextPostsAsync(string token, string href)
+        public async Task<ForumPost> GetNextPostsAsync(string token, string href)
         {
             var uri = new Uri(href, UriKind.Relative);
             return await GetThePosts(token, uri);
