@@ -143,14 +143,14 @@ namespace ValmeRia.Services.iCentral.KnowledgeBase
             var response = await forumService.GetAsync<ICollection<DataTransferObjects.KnowledgeBase>>(token, uri);
             // Select is lazy; ToList below runs the link and icon resolution once, before
             // returning.
-            var kbGuide = response?.Select(guides => new KnowledgeGuide
+            var kbGuide = response?.Select(guide => new KnowledgeGuide
             {
-                Name = guides.Name,
-                ParentId = guides.ParentId,
-                Categories = guides.Categories,
-                Id = guides.Id,
-                ArticleUri = linkFactory.GetHref(LinkType.Articles, guides.Links),
-                IconSource = resourceService.ResolveImage(guides.IconName)
+                Name = guide.Name,
+                ParentId = guide.ParentId,
+                Categories = guide.Categories,
+                Id = guide.Id,
+                ArticleUri = linkFactory.GetHref(LinkType.Articles, guide.Links),
+                IconSource = resourceService.ResolveImage(guide.IconName)
             });
 
             return kbGuide?.ToList();
@@ -209,7 +209,7 @@ namespace ValmeRia.Services.iCentral.KnowledgeBase
             {
                 foreach (var category in guide.Categories)
                 {
-                    var kbCategories = new KBCategory
+                    var subCategory = new KBCategory
                     {
                         ArticleUri = linkFactory.GetHref(LinkType.Articles, category.Links),
                         IconName = resourceService.ResolveImageByName(category.Name),
@@ -217,7 +217,7 @@ namespace ValmeRia.Services.iCentral.KnowledgeBase
                         ParentId = category.ParentId,
                         Name = category.Name
                     };
-                    kbCategory.Categories.Add(kbCategories);
+                    kbCategory.Categories.Add(subCategory);
                 }
             }
 

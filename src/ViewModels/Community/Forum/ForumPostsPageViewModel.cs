@@ -29,7 +29,7 @@ namespace ValmeRia.ViewModels.Community.Forum
         private readonly IEventAggregator eventAggregator;
         private readonly IConnectivityService connectivity;
         private bool isRefreshing;
-        private ForumPost posts;
+        private ForumPost postData;
         private string accessToken;
         private string topic;
         private string nextPage;
@@ -72,8 +72,8 @@ namespace ValmeRia.ViewModels.Community.Forum
         /// </summary>
         public ForumPost PostData
         {
-            get => posts;
-            set => SetProperty(ref posts, value);
+            get => postData;
+            set => SetProperty(ref postData, value);
         }
 
         /// <summary>

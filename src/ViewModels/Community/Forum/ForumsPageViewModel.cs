@@ -35,9 +35,9 @@ namespace ValmeRia.ViewModels.Community.Forum
         private ForumCategory selectedItem;
         private string accessToken;
         private bool tapped;
-        private string noResults;
-        private bool showNoResultsMessage;
-        private double heightRequest;
+        private string accessDenied;
+        private bool showAccessDeniedMessage;
+        private double accessDeniedMessageHeightRequest;
 
         #endregion
 
@@ -88,20 +88,20 @@ namespace ValmeRia.ViewModels.Community.Forum
 
         public string AccessDenied
         {
-            get => noResults;
-            set => SetProperty(ref noResults, value);
+            get => accessDenied;
+            set => SetProperty(ref accessDenied, value);
         }
 
         public bool ShowAccessDeniedMessage
         {
-            get => showNoResultsMessage;
-            set => SetProperty(ref showNoResultsMessage, value);
+            get => showAccessDeniedMessage;
+            set => SetProperty(ref showAccessDeniedMessage, value);
         }
 
         public double AccessDeniedMessageHeightRequest
         {
-            get => heightRequest;
-            set => SetProperty(ref heightRequest, value);
+            get => accessDeniedMessageHeightRequest;
+            set => SetProperty(ref accessDeniedMessageHeightRequest, value);
         }
 
         public async Task InitializeAsync(INavigationParameters parameters)

@@ -32,9 +32,9 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
         private string titleArticle = string.Empty;
         private List<KnowledgeComment> comments;
         private bool tapped;
-        private string noResults;
-        private bool showNoResultsMessage;
-        private double heightRequest;
+        private string accessDenied;
+        private bool showAccessDeniedMessage;
+        private double accessDeniedMessageHeightRequest;
 
         public KnowledgeBaseDetailsPageViewModel(INavigationService navigationService, IDorririaAuthentication dorriria,
                                              IKnowledgeBaseManager manager, IPageDialogService dialog, IEventAggregator aggregator)
@@ -58,20 +58,20 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
         public string AccessDenied
         {
-            get => noResults;
-            set => SetProperty(ref noResults, value);
+            get => accessDenied;
+            set => SetProperty(ref accessDenied, value);
         }
 
         public bool ShowAccessDeniedMessage
         {
-            get => showNoResultsMessage;
-            set => SetProperty(ref showNoResultsMessage, value);
+            get => showAccessDeniedMessage;
+            set => SetProperty(ref showAccessDeniedMessage, value);
         }
 
         public double AccessDeniedMessageHeightRequest
         {
-            get => heightRequest;
-            set => SetProperty(ref heightRequest, value);
+            get => accessDeniedMessageHeightRequest;
+            set => SetProperty(ref accessDeniedMessageHeightRequest, value);
         }
 
         public string TitleArticle
@@ -106,8 +106,8 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
                 // The parameter must be a KnowledgeArticle; any other type throws here on the
                 // cast.
-                var detail = (KnowledgeArticle)parameters["KnowledgeBaseMenuItem"];
-                await GetDetailsAsync(detail.DetailsUri);
+                var article = (KnowledgeArticle)parameters["KnowledgeBaseMenuItem"];
+                await GetDetailsAsync(article.DetailsUri);
 
                 SetContent();
             }

@@ -84,7 +84,7 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
         /// The connectivity check comes first, so a tap while offline always raises an alert, even
         /// if another tap is still navigating or the item is null.
         /// </summary>
-        private async void OnItemTappedCommand(KnowledgeGuide knowledge)
+        private async void OnItemTappedCommand(KnowledgeGuide guide)
         {
             if (!connectivity.IsConnected())
             {
@@ -97,7 +97,7 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
             if (this.tapped)
                 return;
 
-            if (knowledge == null)
+            if (guide == null)
                 return;
 
             try
@@ -107,9 +107,9 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
                 // A guide with null Categories goes straight to its articles; any non-null
                 // Categories, even an empty list, goes to the categories page.
-                if (knowledge.Categories == null)
+                if (guide.Categories == null)
                 {
-                    navigationParam.Add("KnowledgeBaseMenuItem", knowledge);
+                    navigationParam.Add("KnowledgeBaseMenuItem", guide);
                     // Clearing the selection before navigating lets the same row be tapped again
                     // on return.
                     SelectedItem = null;
@@ -117,7 +117,7 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
                 }
                 else
                 {
-                    navigationParam.Add("KnowledgeBaseMenuItem", knowledge);
+                    navigationParam.Add("KnowledgeBaseMenuItem", guide);
                     SelectedItem = null;
                     await AuthNavigateAsync("KnowledgeBaseCategoriesAndTopicsPage", navigationParam);
                 }
@@ -198,9 +198,9 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
         private string titleMenu = string.Empty;
         private KnowledgeGuide selectedItem;
         private bool tapped;
-        private string noResults;
-        private bool showNoResultsMessage;
-        private double heightRequest;
+        private string accessDenied;
+        private bool showAccessDeniedMessage;
+        private double accessDeniedMessageHeightRequest;
 
         public List<KnowledgeGuide> Menu
         {
@@ -228,20 +228,20 @@ namespace ValmeRia.ViewModels.Community.KnowledgeBase
 
         public string AccessDenied
         {
-            get => noResults;
-            set => SetProperty(ref noResults, value);
+            get => accessDenied;
+            set => SetProperty(ref accessDenied, value);
         }
 
         public bool ShowAccessDeniedMessage
         {
-            get => showNoResultsMessage;
-            set => SetProperty(ref showNoResultsMessage, value);
+            get => showAccessDeniedMessage;
+            set => SetProperty(ref showAccessDeniedMessage, value);
         }
 
         public double AccessDeniedMessageHeightRequest
         {
-            get => heightRequest;
-            set => SetProperty(ref heightRequest, value);
+            get => accessDeniedMessageHeightRequest;
+            set => SetProperty(ref accessDeniedMessageHeightRequest, value);
         }
 
         #endregion
