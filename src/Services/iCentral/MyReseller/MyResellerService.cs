@@ -2,10 +2,9 @@ using ValmeRia.Events;
 using ValmeRia.Models.iCentral.MyReseller;
 using ValmeRia.Models.Restful;
 using Microsoft.AppCenter.Crashes;
-using MyResellerResources = ValmeRia.Localization.Resx.AppResources;
+using ValmeRia.Localization.Resx;
 using Newtonsoft.Json;
 using Prism.Events;
-using prism = Prism.Events;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -30,7 +29,7 @@ namespace ValmeRia.Services.iCentral.MyReseller
         ///   Initializes a new instance of the <see cref="MyResellerService" /> class.
         /// </summary>
         /// <param name="aggregator">The aggregator.</param>
-        public MyResellerService(prism.IEventAggregator aggregator) => this.eventAggregator = aggregator;
+        public MyResellerService(IEventAggregator aggregator) => this.eventAggregator = aggregator;
         #endregion
 
         #region Supporting Methods.
@@ -70,13 +69,13 @@ namespace ValmeRia.Services.iCentral.MyReseller
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    var message = MyResellerResources.AlertConnectionFailedMessage;
+                    var message = AppResources.AlertConnectionFailedMessage;
 
                     switch (response.StatusCode)
                     {
                         case HttpStatusCode.RequestTimeout:
                         case HttpStatusCode.GatewayTimeout:
-                            message = MyResellerResources.AlertRequestTimeOutMessage;
+                            message = AppResources.AlertRequestTimeOutMessage;
                             break;
 
                         case HttpStatusCode.Unauthorized:
@@ -92,16 +91,16 @@ namespace ValmeRia.Services.iCentral.MyReseller
             }
             catch (WebException ex)
             {
-                var message = MyResellerResources.AlertUnknownConnectionErrorMessage;
+                var message = AppResources.AlertUnknownConnectionErrorMessage;
 
                 switch (ex.Status)
                 {
                     case WebExceptionStatus.ConnectFailure:
-                        message = MyResellerResources.AlertConnectionFailedMessage;
+                        message = AppResources.AlertConnectionFailedMessage;
                         break;
 
                     case WebExceptionStatus.RequestCanceled:
-                        message = MyResellerResources.AlertRequestCancelledMessage;
+                        message = AppResources.AlertRequestCancelledMessage;
                         break;
                 }
 
