@@ -19,7 +19,7 @@ namespace ValmeRia.Factories
         /// </summary>
         public bool CanNavigateToPageThatRequiresInternet(PageIds.CommonPageIds id)
         {
-            var result = loginVerificationFactory.PageAccessLoginRequired(id);
+            var requiresInternet = loginVerificationFactory.PageAccessLoginRequired(id);
 
             switch (id)
             {
@@ -29,12 +29,12 @@ namespace ValmeRia.Factories
                 case PageIds.CommonPageIds.Videos:
                 case PageIds.CommonPageIds.WhatsNew:
                 case PageIds.CommonPageIds.QuickReferenceCard:
-                    result = true;
+                    requiresInternet = true;
                     break;
             }
 
             // The connectivity check runs only when the page needs the internet.
-            return !result || connectivityService.IsConnected();
+            return !requiresInternet || connectivityService.IsConnected();
         }
     }
 }

@@ -54,7 +54,7 @@ namespace ValmeRia.ViewModels
             INavigationService navigationService,
             IResourceService imagePathResolverService,
             ILoginVerificationFactory loginVerification,
-            INavigationParametersFactory navigation,
+            INavigationParametersFactory navigationParametersFactory,
             IDorririaAuthentication authentication,
             IInternetVerificationFactory internetVerification,
             IPageDialogService dialog)
@@ -63,7 +63,7 @@ namespace ValmeRia.ViewModels
             this.navigationService = navigationService;
             resolverService = imagePathResolverService;
             loginVerificationFactory = loginVerification;
-            navigationParamsFactory = navigation;
+            navigationParamsFactory = navigationParametersFactory;
             internetVerificationFactory = internetVerification;
             dialogService = dialog;
 

@@ -215,11 +215,11 @@ namespace ValmeRia.ViewModels
             {
                 this.IsRefreshing = true;
 
-                var posts = await this.GetWebDataAsync();
+                var items = await this.GetWebDataAsync();
 
                 // A new collection replaces the old one, so a refresh discards pages loaded
                 // earlier.
-                this.WebData = new ObservableCollection<T>(posts);
+                this.WebData = new ObservableCollection<T>(items);
             }
             catch
             {
@@ -235,7 +235,7 @@ namespace ValmeRia.ViewModels
         /// <summary>
         /// Handles the get web data async exception.
         /// </summary>
-        /// <param name="e">The exception to handle.</param>
+        /// <param name="e">The alert text.</param>
         private async void HandleGetWebDataAsyncException(string e)
         {
             await this.dialogService.DisplayAlertAsync(
