@@ -10,7 +10,7 @@ namespace ValmeRia.Converters
     /// Turns an HTML string into plain text: line breaks and paragraph ends become new lines,
     /// other tags are dropped and entities are decoded.
     /// </summary>
-    public class HtmlToPlanTextConvertor : IValueConverter
+    public class HtmlToPlainTextConvertor : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
