@@ -14,7 +14,7 @@ namespace ValmeRia.Views.Resources
     public partial class RctCalculatorPage : ContentPage
     {
         private RowDefinition InchMetricSwitch;
-        private RowDefinition ToolInfomationHeader;
+        private RowDefinition ToolInformationHeader;
         private RowDefinition TraditionalHeader;
         private RowDefinition RCTHeader;
         private RowDefinition CompHeader;
@@ -66,8 +66,8 @@ namespace ValmeRia.Views.Resources
         private Entry RctMaterialRemovalRateImprovementFormatted;
 
         /// <summary>
-        /// Binds the two result entries to the view model's formatted properties by name, so
-        /// renaming either property silently breaks its binding and leaves the field blank.
+        /// Binds the two result entries to the view model's formatted properties through nameof,
+        /// then gives the labels their texts and the two results their copy taps.
         /// </summary>
         public RctCalculatorPage()
         {
@@ -86,7 +86,7 @@ namespace ValmeRia.Views.Resources
             this.SetBinding(TitleProperty, "Title");
 
             InchMetricSwitch = new RowDefinition { Height = GridLength.Auto };
-            ToolInfomationHeader = new RowDefinition { Height = GridLength.Auto };
+            ToolInformationHeader = new RowDefinition { Height = GridLength.Auto };
             TraditionalHeader = new RowDefinition { Height = GridLength.Auto };
             RCTHeader = new RowDefinition { Height = GridLength.Auto };
             CompHeader = new RowDefinition { Height = GridLength.Auto };
@@ -106,7 +106,7 @@ namespace ValmeRia.Views.Resources
             grid.Children.Add(metricSwitch, 1, 0);
 
             ToolInfoHeader = new Label();
-            AddHeader(grid, ToolInfomationHeader, ToolInfoHeader);
+            AddHeader(grid, ToolInformationHeader, ToolInfoHeader);
 
             ToolDiameterLabel = new Label();
             ToolDiameterLabel.SetBinding(Label.TextProperty, "ToolDiameterLabel");
