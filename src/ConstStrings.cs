@@ -42,7 +42,7 @@ namespace ValmeRia
             public const String GettingStartedWithDorririaForSolidWorksATPTutorialUri = "https://updates.dorriria.com/tutorials/tutorialmcfsw-atp-getting-started.pdf";
             public const String DorririaLatheForSwissTutorialUri = "https://updates.dorriria.com/tutorials/tutorial-dorriria-lathe-for-swiss.pdf";
             public const String DorririaToolDesignerTutorialUri = "https://updates.dorriria.com/tutorials/tutorial-tool-designer.pdf";
-            public const String RenishawProductivityPlusProbingMCfSWTutorialUri = "https://updates.dorriria.com/tutorials/tutorial-renishaw-probing-mcfsw.pdf";
+            public const String RenishawProductivityPlusProbingDorririaForSolidWorksTutorialUri = "https://updates.dorriria.com/tutorials/tutorial-renishaw-probing-mcfsw.pdf";
             /// <summary>
             /// These two files live on the whatsnew host and have mixed-case names. Web paths can
             /// be case-sensitive, so keep the casing exactly as written.
