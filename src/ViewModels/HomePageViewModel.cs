@@ -458,7 +458,7 @@ namespace ValmeRia.ViewModels
 
                 var parameters = navigationParamsFactory.GetNavigationParameters(pageId);
                 // The factory's parameters carry the target page name under "pageName"; a missing
-                // key or non-string value throws here and ends in the alert below.
+                // key gives null, and a non-string value throws here and ends in the alert below.
                 var navigationPath = (string)parameters["pageName"];
 
                 // Login-gated pages go through AuthNavigateAsync, which may land on the login page

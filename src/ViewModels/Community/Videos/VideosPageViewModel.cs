@@ -28,7 +28,7 @@ namespace ValmeRia.ViewModels.Community.Videos
             this.videosManager = videosManager;
             this.Title = AppResources.MenuVideo;
             // Paging requests are only triggered while the threshold is at least 0.
-            this.ItemThreshold = 1; // Must have value by default to fire RequestData event
+            this.ItemThreshold = 1; // Must have value by default to fire RequestNextPageCommand
         }
 
         public VideoViewModel SelectedVideo
